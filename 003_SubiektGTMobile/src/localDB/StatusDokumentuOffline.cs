@@ -1,0 +1,10 @@
+namespace SubiektGTMobile.localDB
+{
+   	public enum StatusDokumentuOffline
+    {
+        NIE_ZAMKNIĘTY,
+        WYSŁANY,
+        POTWIERDZONY,
+        NAGŁÓWEK
+    };
+}
