@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using Obiekty;
-using VATCalculation = SubiektGTMobile.localDB.LocalDatabase.Slowniki;
+using VATCalculation = SubiektGTMobile.localDB.LocalDatabase;
 
 namespace SubiektGTMobile.AppCode
 {
@@ -299,7 +299,7 @@ namespace SubiektGTMobile.AppCode
                         cenaBrutto = p.CenaBruttoPrzedRabatem;
                         sumaBrutto += BWartoscBruttoRabat(BCenaBruttoRabat(cenaBrutto, p.Rabat), p.Ilosc);
                     }
-                    sumaNetto = RoundTo2((sumaBrutto * 100 / (VATCalculation.VAT_getValue(vatId) + 100)));
+                    sumaNetto = RoundTo2((sumaBrutto * 100 / (VATCalculation.Slowniki.VAT_getValue(vatId) + 100)));
                     wartoscNettoStawki.Add(vatId, sumaNetto);
                     wartoscBruttoStawki.Add(vatId, sumaBrutto);
                     wartoscVatStawki.Add(vatId, sumaBrutto - sumaNetto);
@@ -328,7 +328,7 @@ namespace SubiektGTMobile.AppCode
                         cenaNetto = p.CenaNettoPrzedRabatem;
                         sumaNetto += NWartoscNettoRabat(NCenaNettoRabat(cenaNetto, p.Rabat), p.Ilosc);
                     }
-                    sumaBrutto = RoundTo2(sumaNetto * (VATCalculation.VAT_getValue(vatId) + 100) / 100);
+                    sumaBrutto = RoundTo2(sumaNetto * (VATCalculation.Slowniki.VAT_getValue(vatId) + 100) / 100);
                     wartoscNettoStawki.Add(vatId, sumaNetto);
                     wartoscBruttoStawki.Add(vatId, sumaBrutto);
                     wartoscVatStawki.Add(vatId, sumaBrutto - sumaNetto);

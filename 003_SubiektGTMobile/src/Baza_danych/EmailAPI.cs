@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Data;
 using System.Data.SqlServerCe;
-using SGTM.Forms;
+using static SGTM.Forms;
 using System.Windows.Forms;
 
 namespace SubiektGTMobile.localDB

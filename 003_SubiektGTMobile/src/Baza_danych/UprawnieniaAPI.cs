@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using System.Data.SqlServerCe;
-using SGTM.Forms;
+using static SGTM.Forms;
 using System.Windows.Forms;
 
 namespace SubiektGTMobile.localDB

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Collections;
 
-using SGTM.Forms;
+using static SGTM.Forms;
 using SGTM.AppCode;
 using Obiekty;
 using System.Diagnostics;

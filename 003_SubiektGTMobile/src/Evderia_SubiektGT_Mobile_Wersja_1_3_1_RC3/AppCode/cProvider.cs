@@ -3,7 +3,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Microsoft.WindowsMobile.Status;
 using serwer.test;
-using SGTM.AppCode.DataProvider;
+using static SGTM.AppCode.DataProvider;
 
 namespace SGTM.AppCode
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using SGTM.AppCode.DataProvider;
+using static SGTM.AppCode.DataProvider;
 using SGTM;
 using SGTM.AppCode;
 

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using SGTM.AppCode;
 using Obiekty;
-using GesturePlugin;
+using static SubiektGTMobile.GesturePlugin;
 
 namespace SubiektGTMobile
 {

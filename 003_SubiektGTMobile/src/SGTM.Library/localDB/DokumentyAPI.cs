@@ -11,11 +11,11 @@ namespace SubiektGTMobile.localDB
 {
     public class DokumentyAPI
     {
-        TowaryAPI tapi = null;
+        TowaryLocal tapi = null;
         DataBase db = null;
 
 
-        public DokumentyAPI(DataBase db, TowaryAPI tapi)
+        public DokumentyAPI(DataBase db, TowaryLocal tapi)
         {
             this.db = db;
             this.tapi = tapi;
@@ -551,7 +551,7 @@ new SqlCeParameter("@timestamp",f.Timestamp));
         /// </summary>
         private void updateStanyMagazynowe(Dokument f, Pozycja p)
         {
-            TowaryAPI towar = new TowaryAPI(db);
+            TowaryLocal towar = new TowaryLocal(db);
             switch (f.GetDokEnum())
             {
                 case DokumentEnum.FS:

@@ -3,7 +3,7 @@ using SGTM.AppCode;
 using System.Windows.Forms;
 using System.Data;
 using System.Data.SqlServerCe;
-using SGTM.Forms;
+using static SGTM.Forms;
 using SubiektGTMobile.localDB;
 
 namespace SubiektGTMobile.AppCode

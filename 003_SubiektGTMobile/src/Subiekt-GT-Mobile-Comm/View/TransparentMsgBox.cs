@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Runtime.InteropServices;
-using SimpleORB;
 using SGTM.AppCode;
 using SubiektGTMobile.AppCode;
 

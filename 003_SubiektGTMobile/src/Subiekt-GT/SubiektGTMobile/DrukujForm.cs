@@ -6,7 +6,7 @@ using System.Data.SqlServerCe;
 using System.Text.RegularExpressions;
 using SGTM;
 using SGTM.AppCode;
-using SGTM.AppCode.DataProvider;
+using static SGTM.AppCode.DataProvider;
 using SubiektGTMobile.AppCode;
 
 namespace SubiektGTMobile

@@ -7,7 +7,7 @@ using System.Data;
 using SubiektGTMobile.localDB;
 using Obiekty;
 using System.Data.SqlServerCe;
-using SubiektGTMobile.AppCode.DataProvider;
+using static SGTM.AppCode.DataProvider;
 namespace SGTM.AppCode
 {
     public class SynchronizationAPI

@@ -6,7 +6,6 @@ using SubiektGTMobile.AppCode;
 
 namespace SGTM
 {
-    public delegate void Cleared(object sender);
 
     public class BitmapTextBox : UserControl
     {

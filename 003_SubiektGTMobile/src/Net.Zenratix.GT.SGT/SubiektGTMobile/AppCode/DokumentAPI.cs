@@ -3,7 +3,7 @@ using System.Data;
 using System.Collections;
 using System.Windows.Forms;
 using Obiekty;
-using SGTM.Forms;
+using static SGTM.Forms;
 using SubiektGTMobile.localDB;
 using System.Text;
 

@@ -4,7 +4,7 @@ using System.Data;
 using System.Data.SqlServerCe;
 using System.Text;
 using SGTM.AppCode;
-using SGTM.AppCode.Settings;
+using static SGTM.AppCode.Settings;
 using Telefon=Obiekty.Telefon;
 using System.Collections.Generic;
 

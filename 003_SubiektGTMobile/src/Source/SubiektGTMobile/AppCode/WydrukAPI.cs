@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using Obiekty;
+using SGTM;
 using SGTM.AppCode;
 using SubiektGTMobile.localDB;
 using System.Data.SqlServerCe;

@@ -11,9 +11,9 @@ namespace SubiektGTMobile.online
     {
         private DokumentyAPI dapi;
         private SGTM.AppCode.SubiektGTConnection gtConn;
-        private TowaryAPI tapi;
+        private TowaryLocal tapi;
 
-        public DokumentyOnline(DokumentyAPI dapi, SGTM.AppCode.SubiektGTConnection gtConn, TowaryAPI tapi)
+        public DokumentyOnline(DokumentyAPI dapi, SGTM.AppCode.SubiektGTConnection gtConn, TowaryLocal tapi)
         {
             this.dapi = dapi;
             this.gtConn = gtConn;

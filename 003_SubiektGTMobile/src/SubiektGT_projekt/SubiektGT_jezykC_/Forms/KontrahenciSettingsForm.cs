@@ -3,8 +3,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using SGTM.AppCode;
-using SGTM.AppCode.DataProvider;
-using SGTM.Forms;
+using static SGTM.AppCode.DataProvider;
+using static SGTM.Forms;
 using SubiektGTMobile;
 using SubiektGTMobile.localDB;
 

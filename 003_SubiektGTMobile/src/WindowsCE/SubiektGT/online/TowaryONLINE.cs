@@ -8,13 +8,13 @@ namespace SubiektGTMobile.online
 {
     public class TowaryONLINE
     {
-        SubiektGTMobile.localDB.TowaryAPI tapi;
+        SubiektGTMobile.localDB.TowaryLocal tapi;
 
         SGTM.AppCode.SubiektGTConnection gtConn;
 
         SlownikiONLINE slOnline;
 
-        public TowaryONLINE(SubiektGTMobile.localDB.TowaryAPI tapi, SlownikiONLINE slOnline, SGTM.AppCode.SubiektGTConnection gtConn)
+        public TowaryONLINE(SubiektGTMobile.localDB.TowaryLocal tapi, SlownikiONLINE slOnline, SGTM.AppCode.SubiektGTConnection gtConn)
         {
             this.tapi = tapi;
             this.gtConn = gtConn;

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using SGTM.Obiekty;
 using System.Drawing;
 using SGTM.AppCode;
 using SubiektGTMobile.AppCode;

@@ -6,8 +6,8 @@ using System.Text;
 using System.Windows.Forms;
 using SubiektGTMobile.localDB;
 using SGTM.AppCode;
-using SGTM.Forms;
-using SGTM.AppCode.DataProvider;
+using static SGTM.Forms;
+using static SGTM.AppCode.DataProvider;
 
 namespace SGTM
 {

@@ -1,8 +1,7 @@
 using System;
 using System.Windows.Forms;
-using SubiektGTMobile.asSGTM;
 using SubiektGTMobile.localDB;
-using SGTM.AppCode.DataProvider;
+using static SGTM.AppCode.DataProvider;
 
 namespace SGTM
 {
