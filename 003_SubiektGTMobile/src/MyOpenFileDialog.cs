@@ -116,7 +116,7 @@ namespace SubiektGTMobile
 		{
 			InitializeComponent();
 
-			currentDir.Add("\\");
+			currentDir.Add(Path.DirectorySeparatorChar.ToString());
 
 			grid.AddColumn("", Width, StringAlignment.Near);
 			grid.Visible1Fun = -1;
@@ -143,9 +143,9 @@ namespace SubiektGTMobile
 			if (currentDir.Count > 1)
 				items.Rows.Add(new object[] { ".." });
 			for (int i = 0; i < dirs.Length; i++)
-				items.Rows.Add(new object[] { dirs[i].Substring(dirs[i].LastIndexOf("\\") + 1) });
+				items.Rows.Add(new object[] { Path.GetFileName(dirs[i]) });
 			for (int i = 0; i < files.Length; i++)
-				items.Rows.Add(new object[] { files[i].Substring(files[i].LastIndexOf("\\") + 1) });
+				items.Rows.Add(new object[] { Path.GetFileName(files[i]) });
 
 			grid.SetRows(items, -1);
 
@@ -176,9 +176,9 @@ namespace SubiektGTMobile
 				return;
 			}
 			if (currentDir.Count == 1)
-				file = currentDir[0]+ e.Row[0].ToString();
+				file = Path.Combine(currentDir[0].ToString(), e.Row[0].ToString());
 			else
-				file = currentDir[currentDir.Count - 1] + "\\" + e.Row[0].ToString();
+				file = Path.Combine(currentDir[currentDir.Count - 1].ToString(), e.Row[0].ToString());
 			if (file.ToUpper().EndsWith(".EXE"))
 			{
 				DialogResult = System.Windows.Forms.DialogResult.OK;

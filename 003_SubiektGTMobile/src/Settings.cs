@@ -144,19 +144,19 @@ namespace SGTM.AppCode
             widok.ogolemBrutto = true;
             TransakcjaSettings_Widok.Add(DokumentEnum.gtaDokumentTypWZ, widok);
 
-            string katalog = PDA.Path.Substring(0, PDA.Path.LastIndexOf("\\"));
-            katalog = katalog.Substring(0, katalog.LastIndexOf("\\"));
-            if (Directory.Exists(katalog + "\\Moje dokumenty"))
+            string katalog = Path.GetDirectoryName(PDA.Path);
+            katalog = Path.GetDirectoryName(katalog);
+            if (Directory.Exists(Path.Combine(katalog, "Moje dokumenty")))
             {
-                Wydruki_path = katalog + "\\Moje dokumenty\\mobilny Subiekt\\";
+                Wydruki_path = Path.Combine(katalog, "Moje dokumenty", "mobilny Subiekt") + Path.DirectorySeparatorChar;
                 return;
             }
-            if (Directory.Exists(katalog + "\\My documents"))
+            if (Directory.Exists(Path.Combine(katalog, "My documents")))
             {
-                Wydruki_path = katalog + "\\My Documents\\mobilny Subiekt\\";
+                Wydruki_path = Path.Combine(katalog, "My Documents", "mobilny Subiekt") + Path.DirectorySeparatorChar;
                 return;
             }
-            Wydruki_path = katalog + "\\Moje dokumenty\\mobilny Subiekt\\";
+            Wydruki_path = Path.Combine(katalog, "Moje dokumenty", "mobilny Subiekt") + Path.DirectorySeparatorChar;
         }
 
         /// <summary>
@@ -335,7 +335,7 @@ namespace SGTM.AppCode
 
         public static void SaveToFile()
         {
-            BinaryWriter writer = new BinaryWriter(new FileStream(PDA.Path + "\\Settings.dat", FileMode.Create));
+            BinaryWriter writer = new BinaryWriter(new FileStream(Path.Combine(PDA.Path, "Settings.dat"), FileMode.Create));
             writer.Write(KontrahentFind_cechaSerwer);
             writer.Write(KontrahentFind_useInstynkt);
             writer.Write(KontrahentFind_useMiejscowosc);
@@ -476,7 +476,7 @@ namespace SGTM.AppCode
 
         public static void ReadFromFile()
         {
-            BinaryReader reader = new BinaryReader(new FileStream(PDA.Path + "\\Settings.dat", FileMode.Open));
+            BinaryReader reader = new BinaryReader(new FileStream(Path.Combine(PDA.Path, "Settings.dat"), FileMode.Open));
             KontrahentFind_cechaSerwer = reader.ReadInt32();
             KontrahentFind_useInstynkt = reader.ReadBoolean();
             KontrahentFind_useMiejscowosc = reader.ReadBoolean();
@@ -635,7 +635,7 @@ namespace SGTM.AppCode
 
         public static void Load()
         {
-            if (System.IO.File.Exists(PDA.Path + "\\Settings.dat"))
+            if (System.IO.File.Exists(Path.Combine(PDA.Path, "Settings.dat")))
             {
                 try
                 {

@@ -667,7 +667,7 @@ namespace SubiektGTMobile
             string path = DocFilesManager.GetFilePath(numerDokumentu);
             if (path != null)
             {
-                string plik = path.Substring(path.LastIndexOf('\\') + 1);
+                string plik = System.IO.Path.GetFileName(path);
                 Forms.tmgBox.ShowDialogMessageBox(this, string.Format("Istnieje zapisany plik wydruku:\n{0}\n\nUtworzony:\n{1}\n\nCzy chcesz go użyć?", plik,
                     DocFilesManager.GetFileCreationTime(path)), 2u, "Tak", "Nie");
                 if (Forms.tmgBox.DialogResult == DialogResult.OK)

@@ -28,7 +28,7 @@ namespace SGTM.AppCode
 
         static PDA()
         {
-            path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            path = System.IO.Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
             String cApplicationData = "testtesttesttest"; //16 bajtow
             byte[] appData = new byte[cApplicationData.Length];
             for (int i = 0; i < cApplicationData.Length; i++)
@@ -40,11 +40,11 @@ namespace SGTM.AppCode
             StringBuilder output = new StringBuilder();
             for (int i = 0; i < DeviceOutput.Length; i++)
                 output.Append(String.Format("{0:x2}", DeviceOutput[i]));
-            if (File.Exists(path+ "\\idPda.txt"))
+            if (File.Exists(System.IO.Path.Combine(path, "idPda.txt")))
             {
                 try
                 {
-                    output.Append(new System.IO.StreamReader(path + "\\patch.txt").ReadLine());
+                    output.Append(new System.IO.StreamReader(System.IO.Path.Combine(path, "patch.txt")).ReadLine());
                 }
                 catch (Exception e)
                 {
@@ -192,6 +192,7 @@ namespace SGTM.AppCode
         [DllImport("coredll")]
         private static extern uint GetSystemPowerStatusEx(SYSTEM_POWER_STATUS_EX lpSystemPowerStatus, bool fUpdate);
 
+        [StructLayout(LayoutKind.Sequential)]
         private class SYSTEM_POWER_STATUS_EX
         {
             public byte ACLineStatus;

@@ -68,7 +68,7 @@ namespace SGTM.AppCode
 
         public static void Save()
         {
-            System.IO.BinaryWriter br = new System.IO.BinaryWriter(new System.IO.FileStream(PDA.Path + "\\ServerSet.dat", System.IO.FileMode.Create));
+            System.IO.BinaryWriter br = new System.IO.BinaryWriter(new System.IO.FileStream(System.IO.Path.Combine(PDA.Path, "ServerSet.dat"), System.IO.FileMode.Create));
             br.Write(ip);
             br.Write(port);
             br.Write(role);
@@ -83,9 +83,9 @@ namespace SGTM.AppCode
 
         public static void Load()
         {
-            if (System.IO.File.Exists(PDA.Path + "\\ServerSet.dat"))
+            if (System.IO.File.Exists(System.IO.Path.Combine(PDA.Path, "ServerSet.dat")))
             {
-                System.IO.BinaryReader br = new System.IO.BinaryReader(new System.IO.FileStream(PDA.Path + "\\ServerSet.dat", System.IO.FileMode.Open));
+                System.IO.BinaryReader br = new System.IO.BinaryReader(new System.IO.FileStream(System.IO.Path.Combine(PDA.Path, "ServerSet.dat"), System.IO.FileMode.Open));
                 try
                 {
                     ip = br.ReadString();

@@ -254,7 +254,7 @@ namespace SGTM
 
 			if (bufor == null)
 			{
-				bufor = new Bitmap((int)(240 * PDA.ScaleFactor), (int)(320 * PDA.ScaleFactor), System.Drawing.Imaging.PixelFormat.Format16bppRgb565);
+				bufor = new Bitmap((int)(240 * PDA.ScaleFactor), (int)(320 * PDA.ScaleFactor), System.Drawing.Imaging.PixelFormat.Format32bppRgb);
 				buforGr = Graphics.FromImage(bufor);
 			}
 
@@ -274,10 +274,10 @@ namespace SGTM
 				System.Drawing.Imaging.BitmapData bufData;
 
 				bufData = bufor.LockBits(this.buforRect, System.Drawing.Imaging.ImageLockMode.ReadWrite,
-					System.Drawing.Imaging.PixelFormat.Format16bppRgb565);
+					System.Drawing.Imaging.PixelFormat.Format32bppRgb);
 
-				int offset = (bufData.Stride >> 1) - bufor.Width;
-				ushort* bufPtr = (ushort*)bufData.Scan0;
+				int offset = (bufData.Stride >> 2) - bufor.Width;
+				uint* bufPtr = (uint*)bufData.Scan0;
 
 				for (int j = 0; j < bufor.Height; ++j)
 				{
@@ -285,11 +285,11 @@ namespace SGTM
 					{
 						if (i < messageLeft || i >= messageRight || j < messageTop || j >= messageBottom)
 						{
-							uint tmpR = (uint)(((*bufPtr & 0xF81F) >> 2) & 0xF81F) + 0x6012;
+							uint tmpR = (uint)(((BitmapProvider.To565(*bufPtr) & 0xF81F) >> 2) & 0xF81F) + 0x6012;
 							tmpR &= 0xF81F;
-							uint tmpG = (uint)(((*bufPtr & 0x07E0) >> 2) & 0x07E0) + 0x03C0;
+							uint tmpG = (uint)(((BitmapProvider.To565(*bufPtr) & 0x07E0) >> 2) & 0x07E0) + 0x03C0;
 							tmpG &= 0x07E0;
-							*bufPtr = (ushort)(tmpR + tmpG);
+							*bufPtr = BitmapProvider.From565((ushort)(tmpR + tmpG));
 						}
 						++bufPtr;
 					}
@@ -347,7 +347,7 @@ namespace SGTM
 			dialog = true;
 			if (bufor == null)
 			{
-				bufor = new Bitmap((int)(240 * PDA.ScaleFactor), (int)(320 * PDA.ScaleFactor), System.Drawing.Imaging.PixelFormat.Format16bppRgb565);
+				bufor = new Bitmap((int)(240 * PDA.ScaleFactor), (int)(320 * PDA.ScaleFactor), System.Drawing.Imaging.PixelFormat.Format32bppRgb);
 				buforGr = Graphics.FromImage(bufor);
 			}
 			textFormat.Alignment = sa;
@@ -370,10 +370,10 @@ namespace SGTM
 				System.Drawing.Imaging.BitmapData bufData;
 
 				bufData = bufor.LockBits(this.buforRect, System.Drawing.Imaging.ImageLockMode.ReadWrite,
-					System.Drawing.Imaging.PixelFormat.Format16bppRgb565);
+					System.Drawing.Imaging.PixelFormat.Format32bppRgb);
 
-				int offset = (bufData.Stride >> 1) - bufor.Width;
-				ushort* bufPtr = (ushort*)bufData.Scan0;
+				int offset = (bufData.Stride >> 2) - bufor.Width;
+				uint* bufPtr = (uint*)bufData.Scan0;
 
                 for (int j = 0; j < bufor.Height; ++j)
                 {
@@ -381,14 +381,14 @@ namespace SGTM
                     {
                         if (i < messageLeft || i >= messageRight || j < messageTop || j >= messageBottom)
                         {
-                            uint tmpR = (uint)(((*bufPtr & 0xF81F) >> 2) & 0xF81F) + 0x6012;
+                            uint tmpR = (uint)(((BitmapProvider.To565(*bufPtr) & 0xF81F) >> 2) & 0xF81F) + 0x6012;
                             
                             tmpR &= 0xF81F;
                             
-                            uint tmpG = (uint)(((*bufPtr & 0x07E0) >> 2) & 0x07E0) + 0x03C0;
+                            uint tmpG = (uint)(((BitmapProvider.To565(*bufPtr) & 0x07E0) >> 2) & 0x07E0) + 0x03C0;
                             
                             tmpG &= 0x07E0;
-                            *bufPtr = (ushort)(tmpR + tmpG);
+                            *bufPtr = BitmapProvider.From565((ushort)(tmpR + tmpG));
                         }
                         ++bufPtr;
                     }

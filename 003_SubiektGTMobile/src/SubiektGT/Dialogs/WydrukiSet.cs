@@ -283,9 +283,9 @@ namespace SubiektGTMobile
             try
             {
                 if (sender.Equals(btTestPdf))
-                    DocFilesManager.Test(tmpPathPdf, btbPDFLiniaKomend.Value, PDA.Path + "\\test.pdf");
+                    DocFilesManager.Test(tmpPathPdf, btbPDFLiniaKomend.Value, System.IO.Path.Combine(PDA.Path, "test.pdf"));
                 else
-                    DocFilesManager.Test(tmpPathTxt, btbTekstoweLiniaKomend.Value, PDA.Path + "\\test.txt");
+                    DocFilesManager.Test(tmpPathTxt, btbTekstoweLiniaKomend.Value, System.IO.Path.Combine(PDA.Path, "test.txt"));
             }
             catch (System.Exception ex)
             {

@@ -335,7 +335,7 @@ namespace SGTM.AppCode
         {
             try
             {
-                db = new SubiektGTMobile.localDB.DataBase(PDA.Path + "\\SubiektGT.sdf", password);
+                db = new SubiektGTMobile.localDB.DataBase(System.IO.Path.Combine(PDA.Path, "SubiektGT.sdf"), password);
                 return true;
             }
             catch (System.Data.SqlServerCe.SqlCeException)
@@ -385,7 +385,7 @@ namespace SGTM.AppCode
                     Settings.TwMainGridNr = 0;
                     Settings.SaveToFile();
 
-                    SubiektGTMobile.localDB.DataBase.deleteDatabase(PDA.Path + "\\SubiektGT.sdf");
+                    SubiektGTMobile.localDB.DataBase.deleteDatabase(System.IO.Path.Combine(PDA.Path, "SubiektGT.sdf"));
                     UserInfo.DataBaseGUID = subiektGTConnection.dataBaseGUID;
                     UserInfo.WersjaProgramu = Globals.WersjaKlienta;
                     UserInfo.Save();

@@ -1,6 +1,5 @@
 namespace menuTest
 {
-    using Microsoft.WindowsCE.Forms;
     using SGTM.AppCode;
     using SubiektGTMobile.AppCode;
     using System;
