@@ -92,7 +92,7 @@ namespace SGTM
 
 			kp = new KP();
 			kp.Data = DateTime.Today;
-			DataTable dt =  (DataTable)LocalDatabase.Slowniki.DokumentParameters_GetAll(DokumentEnum.dokKP);
+			DataTable dt =  (DataTable)LocalDatabase.Slowniki.DokumentParameters_GetAll(DokumentEnum.KP);
 			DataRow dr = dt.Rows[0];
 
 			kp.KategoriaId = (dr["Kategoria"] == DBNull.Value) ? -1 : (int)dr["Kategoria"];

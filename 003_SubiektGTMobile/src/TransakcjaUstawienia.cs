@@ -342,7 +342,7 @@ namespace SGTM
             this.netto = dok.LiczonyOdCenNetto;
             this.zmienionaCenaLubNettoBrutto = false;
             this.zmienionyTyp = false;
-            if (this.dokEnum == DokumentEnum.Paragon || this.dokEnum == DokumentEnum.ParagonPrzyjeciaAkwizytor)
+            if (this.dokEnum == DokumentEnum.PZ || this.dokEnum == DokumentEnum.WZ)
             {
                 this.label1.Visible = false;
                 this.rbCeny.Visible = false;
@@ -432,31 +432,31 @@ namespace SGTM
                 int p2 = -1;
                 switch (form.DokEnum)
                 {
-                    case DokumentEnum.FakturaSprzedazy:
+                    case DokumentEnum.FS:
                         p1 = 1102;
                         p2 = 1105;
                         break;
-                    case DokumentEnum.RachunekSprzedazyImienny:
+                    case DokumentEnum.PA:
                         p1 = 1116;
                         p2 = 1119;
                         break;
-                    case DokumentEnum.RachunekSprzedazyNieimienny:
+                    case DokumentEnum.RS:
                         p1 = 1117;
                         p2 = 1119;
                         break;
-                    case DokumentEnum.Paragon:
+                    case DokumentEnum.PZ:
                         p1 = 1165;
                         p2 = 1168;
                         break;
-                    case DokumentEnum.Wydanie:
+                    case DokumentEnum.PAi:
                         p1 = 1104;
                         p2 = 1105;
                         break;
-                    case DokumentEnum.ParagonPrzyjeciaAkwizytor:
+                    case DokumentEnum.WZ:
                         p1 = 1155;
                         p2 = 1159;
                         break;
-                    case DokumentEnum.WydanieWewnetrzneAkwizytor:
+                    case DokumentEnum.ZK:
                         p1 = 1142;
                         p2 = 1143;
                         break;

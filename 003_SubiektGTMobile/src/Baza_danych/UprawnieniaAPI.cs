@@ -56,7 +56,7 @@ namespace SubiektGTMobile.localDB
             }
 
             if(!komplet)
-                tmgBox.ShowDialogMessageBox(form, sb.ToString() ,tmgBox.Komunikaty.Informacja , "Ok", null);
+                tmgBox.ShowDialogMessageBox(form, sb.ToString() ,1u , "Ok", null);
 
             return komplet;
         }

@@ -785,13 +785,13 @@ namespace SGTM
                 s3 = null;
                 switch (telefon.Rodzaj)
                 {
-                    case (byte)Telefon.RodzajTelefonu.RodzajTelefonu_Domowy:
+                    case 2:
                         s3 = "(domowy)";
                         break;
-                    case (byte)Telefon.RodzajTelefonu.RodzajTelefonu_Komorkowy:
+                    case 3:
                         s3 = "(komórkowy)";
                         break;
-                    case (byte)Telefon.RodzajTelefonu.RodzajTelefonu_Sluzbowy:
+                    case 1:
                         s3 = "(służbowy)";
                         break;
                 }
@@ -879,7 +879,7 @@ namespace SGTM
 			if(tel.Length>0)
 			{
             tmgBox.ShowDialogMessageBox(this, "Połączyć z numerem\n" + tel + " ?",
-                    (uint)Forms.tmgBox.ButtonsType.OkCancel,"Tak","Nie");
+                    2u,"Tak","Nie");
             if (tmgBox.DialogResult == DialogResult.OK)
             {
 				try
@@ -888,7 +888,7 @@ namespace SGTM
 				}
 				catch(Exception)
 				{
-                    tmgBox.ShowDialogMessageBox(this,"Nie można wykonać połączenia.", (uint)Forms.tmgBox.ButtonsType.Ok, "Ok", null);
+                    tmgBox.ShowDialogMessageBox(this,"Nie można wykonać połączenia.", 1u, "Ok", null);
 				}
 			}
 			}

@@ -214,7 +214,7 @@ namespace SGTM
         {
             if (btbNumer.Value.Length == 0)
             {
-                Forms.tmgBox.ShowDialogMessageBox(this, "Musisz podać numer", Forms.tmgBox.MessageBoxType.BTN_OK, "Ok", null);
+                Forms.tmgBox.ShowDialogMessageBox(this, "Musisz podać numer", 1u, "Ok", null);
                 return;
             }
 

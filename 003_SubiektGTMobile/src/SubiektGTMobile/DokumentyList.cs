@@ -292,7 +292,7 @@ namespace SubiektGTMobile
                 Forms.tmgBox.ShowDialogMessageBox(this, "Brak dokumentów do zapisania.", 1u, "Ok", null);
                 return;
             }
-            if (DataProvider.ConnProvider.IsConnected != DataProvider.ConnRes.Ok)
+            if (DataProvider.ConnProvider.IsConnected != SGTM.AppCode.ConnectionState.CONNECTED)
             {
                 Forms.tmgBox.ShowDialogMessageBox(this, "Problem z połączeniem. Dokumenty nie zostały zapisane.", 1u, "Ok", null);
                 return; 
@@ -423,7 +423,7 @@ namespace SubiektGTMobile
             {
                 Forms.tmgBox.ShowDialogMessageBox(this, "Nie wybrano dokumentu do zapisania.", 1u, "Ok", null);
             }
-            else if (DataProvider.ConnProvider.IsConnected != DataProvider.ConnRes.Ok)
+            else if (DataProvider.ConnProvider.IsConnected != SGTM.AppCode.ConnectionState.CONNECTED)
             {
                 Forms.tmgBox.ShowDialogMessageBox(this, "Problem z połączeniem. Dokument nie został zapisany.", 1u, "Ok", null);
             }

@@ -20,15 +20,15 @@ namespace SubiektGTMobile
 
         public new DialogResult ShowDialog(int id)
         {
-            Forms.elneroBox.ShowMessageBox(this, "Trwa pobieranie danych...", false, null);
+            Forms.tmgBox.ShowMessageBox(this, "Trwa pobieranie danych...", false, null);
             try
             {
                 gridSkladniki.SetRows(TwAPI.ViewKompletDetails(id), 0);
-                Forms.elneroBox.HideMessageBox();
+                Forms.tmgBox.HideMessageBox();
             }
             catch (Exception ex)
             {
-                Forms.elneroBox.ShowDialogMessageBox(this, ex.Message, 1, "Ok", null);
+                Forms.tmgBox.ShowDialogMessageBox(this, ex.Message, 1, "Ok", null);
             }
             return base.ShowDialog();
         }
@@ -44,7 +44,7 @@ namespace SubiektGTMobile
             }
             catch (Exception ex)
             {
-                Forms.elneroBox.ShowDialogMessageBox(this, ex.Message, 1, "Ok", null);
+                Forms.tmgBox.ShowDialogMessageBox(this, ex.Message, 1, "Ok", null);
             }
         }
 

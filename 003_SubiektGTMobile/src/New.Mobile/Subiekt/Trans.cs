@@ -41,14 +41,14 @@ namespace SGTM
             dt.Rows.Add(new object[] { "Wywołany" });
             statusTable.Add(Obiekty.DokumentEnum.FS, dt);
             statusTable.Add(Obiekty.DokumentEnum.RS, dt);
-            statusTable.Add(Obiekty.DokumentEnum.PAR, dt);
-            statusTable.Add(Obiekty.DokumentEnum.ZW, dt);
+            statusTable.Add(Obiekty.DokumentEnum.PA, dt);
+            statusTable.Add(Obiekty.DokumentEnum.PAi, dt);
 
             dt = new DataTable();
             dt.Columns.Add("a");
             dt.Rows.Add(new object[] { "Wywołany" });
             statusTable.Add(Obiekty.DokumentEnum.WZ, dt);
-            statusTable.Add(Obiekty.DokumentEnum.KPW, dt);
+            statusTable.Add(Obiekty.DokumentEnum.PZ, dt);
 
             dt = new DataTable();
             dt.Columns.Add("a");
@@ -81,7 +81,7 @@ namespace SGTM
                         uprawNaNaglowki = 1102;
                         uprawNaPozycje = 1105;
                         break;
-                    case Obiekty.DokumentEnum.PAR:
+                    case Obiekty.DokumentEnum.PA:
                         uprawNaNaglowki = 1116;
                         uprawNaPozycje = 1119;
                         break;
@@ -89,11 +89,11 @@ namespace SGTM
                         uprawNaNaglowki = 1117;
                         uprawNaPozycje = 1119;
                         break;
-                    case Obiekty.DokumentEnum.KPW:
+                    case Obiekty.DokumentEnum.PZ:
                         uprawNaNaglowki = 1165;
                         uprawNaPozycje = 1168;
                         break;
-                    case Obiekty.DokumentEnum.ZW:
+                    case Obiekty.DokumentEnum.PAi:
                         uprawNaNaglowki = 1104;
                         uprawNaPozycje = 1105;
                         break;
@@ -145,7 +145,7 @@ namespace SGTM
             }
             catch (InvalidCastException) { dok.PoziomCenyId = SubiektGTMobile.localDB.LocalDatabase.Slowniki.PoziomyCen_GetMinId(); }
 
-            if (typ == Obiekty.DokumentEnum.WZ || typ == Obiekty.DokumentEnum.KPW)
+            if (typ == Obiekty.DokumentEnum.WZ || typ == Obiekty.DokumentEnum.PZ)
                 dok.LiczonyOdCenNetto = true;
             else
                 dok.LiczonyOdCenNetto = ((int)dr["CenyTyp"] == 0 ? false : true);
@@ -170,7 +170,7 @@ namespace SGTM
             this.dok = dok;
             this.kh = null;
             
-            if (dok.GetDokEnum() != Obiekty.DokumentEnum.PAR)
+            if (dok.GetDokEnum() != Obiekty.DokumentEnum.PA)
             {
                 try
                 {
@@ -220,11 +220,11 @@ namespace SGTM
             btbCena.FieldName = AppCode.Settings.TransakcjaSettings_Widok[dokEnum].cenaBrutto ? "Cena brutto:" : "Cena netto:";
             btbWart.FieldName = AppCode.Settings.TransakcjaSettings_Widok[dokEnum].wartoscBrutto ? "Wartość brutto:" : "Wartość netto:";
 
-            if (dokEnum == Obiekty.DokumentEnum.PAR)
+            if (dokEnum == Obiekty.DokumentEnum.PA)
                 btbKh.Value = "(Nie dotyczy)";
 
-            btbStrona.FieldName = dokEnum == Obiekty.DokumentEnum.KPW ? "Wystawił" : "Odebrał";
-            btbData.Visible = (dokEnum == Obiekty.DokumentEnum.KPW || dokEnum == Obiekty.DokumentEnum.WZ || dokEnum == Obiekty.DokumentEnum.ZK) ? false : true;
+            btbStrona.FieldName = dokEnum == Obiekty.DokumentEnum.PZ ? "Wystawił" : "Odebrał";
+            btbData.Visible = (dokEnum == Obiekty.DokumentEnum.PZ || dokEnum == Obiekty.DokumentEnum.WZ || dokEnum == Obiekty.DokumentEnum.ZK) ? false : true;
 
             btbMsc.Value = dok.MiejsceWystawienia;
             btbData.Value = dok.DataWystawienia.ToString(@"d-MM-yyyy");
@@ -249,7 +249,7 @@ namespace SGTM
             {
                 case Obiekty.DokumentEnum.FS:
                 case Obiekty.DokumentEnum.RS:
-                case Obiekty.DokumentEnum.ZW:
+                case Obiekty.DokumentEnum.PAi:
                     panel_FS_RS.Visible = true;
                     break;
                 case Obiekty.DokumentEnum.ZK:
@@ -257,7 +257,7 @@ namespace SGTM
                     break;
             }
 
-            if (dokEnum == Obiekty.DokumentEnum.KPW || dokEnum == Obiekty.DokumentEnum.WZ)
+            if (dokEnum == Obiekty.DokumentEnum.PZ || dokEnum == Obiekty.DokumentEnum.WZ)
                 lbDoZaplatyName.Text = "Wartość:";
             else
                 lbDoZaplatyName.Text = "Do zapłaty:";
@@ -395,7 +395,7 @@ namespace SGTM
             }
             else if (sender == btbKh)
             {
-                if (dok.GetDokEnum() == Obiekty.DokumentEnum.PAR)
+                if (dok.GetDokEnum() == Obiekty.DokumentEnum.PA)
                 {
                     Forms.tmgBox.ShowDialogMessageBox(this, "Nie można ustawić kontrahenta na paragonie.", 1u, "Ok", null);
                     return;
@@ -468,7 +468,7 @@ namespace SGTM
             else if (sender == btbStrona)
             {
                 SetBitmapTextBox(btbStrona,
-                    dok.GetDokEnum() == Obiekty.DokumentEnum.KPW ? "Wystawił" : "Odebrał",
+                    dok.GetDokEnum() == Obiekty.DokumentEnum.PZ ? "Wystawił" : "Odebrał",
                     20, ResultType.mString);
                 dok.FSRSZKWZOdebralPZWystawil = btbStrona.Value;
             }
@@ -577,13 +577,13 @@ namespace SGTM
                     {
                         if (ustawienia.ZmienionyTyp)
                         {
-                            if (dok.GetDokEnum() == Obiekty.DokumentEnum.PAR && ustawienia.DokEnum != Obiekty.DokumentEnum.PAR)
+                            if (dok.GetDokEnum() == Obiekty.DokumentEnum.PA && ustawienia.DokEnum != Obiekty.DokumentEnum.PA)
                             {
                                 btbKh.Value = "";
                                 dok.KontrahentId = -1;
                                 kh = null;
                             }
-                            else if (ustawienia.DokEnum == Obiekty.DokumentEnum.PAR)
+                            else if (ustawienia.DokEnum == Obiekty.DokumentEnum.PA)
                             {
                                 btbKh.Value = "(Nie dotyczy)";
                                 dok.KontrahentId = -1;
@@ -600,7 +600,7 @@ namespace SGTM
                             btbPodTytul.Value = dok.Podtytul;
                             panel_FS_RS.Visible = false;
                             panel_ZK.Visible = false;
-                            if (typ == Obiekty.DokumentEnum.FS || typ == Obiekty.DokumentEnum.ZW || typ == Obiekty.DokumentEnum.RS)
+                            if (typ == Obiekty.DokumentEnum.FS || typ == Obiekty.DokumentEnum.PAi || typ == Obiekty.DokumentEnum.RS)
                             {
                                 panel_FS_RS.Visible = true;
                                 btbTerminPl.Value = dok.PlatnoscKredytTerminRealizacji.ToString(@"d-MM-yyyy");
@@ -614,7 +614,7 @@ namespace SGTM
 
                             btbSkutekMag.Value = Obiekty.Dokument.Status2String(dok.StatusDokumentu);
                             btbSkutekMag.FieldName = typ == Obiekty.DokumentEnum.ZK ? "Status rezerwacji:" : "Skutek magazynowy:";
-                            if (typ == Obiekty.DokumentEnum.WZ || typ == Obiekty.DokumentEnum.KPW)
+                            if (typ == Obiekty.DokumentEnum.WZ || typ == Obiekty.DokumentEnum.PZ)
                                 lbDoZaplatyName.Text = "Wartość:";
                             else
                                 lbDoZaplatyName.Text = "Do zapłaty:";
@@ -636,7 +636,7 @@ namespace SGTM
                             lbOgolemNeBr.Text = AppCode.Settings.TransakcjaSettings_Widok[typ].ogolemBrutto ? "(brutto)" : "(netto)";
                             btbCena.FieldName = AppCode.Settings.TransakcjaSettings_Widok[typ].cenaBrutto ? "Cena brutto:" : "Cena netto:";
                             btbWart.FieldName = AppCode.Settings.TransakcjaSettings_Widok[typ].wartoscBrutto ? "Wartość brutto:" : "Wartość netto:";
-                            btbData.Visible = (typ == Obiekty.DokumentEnum.KPW || typ == Obiekty.DokumentEnum.WZ || typ == Obiekty.DokumentEnum.ZK) ? false : true;
+                            btbData.Visible = (typ == Obiekty.DokumentEnum.PZ || typ == Obiekty.DokumentEnum.WZ || typ == Obiekty.DokumentEnum.ZK) ? false : true;
                         }
                         else if (ustawienia.ZmienionaCenaLubNettoBrutto)
                         {
@@ -749,7 +749,7 @@ namespace SGTM
             }
             else if (sender == btKZmien)
             {
-                if (dok.GetDokEnum() == Obiekty.DokumentEnum.PAR)
+                if (dok.GetDokEnum() == Obiekty.DokumentEnum.PA)
                 {
                     Forms.tmgBox.ShowDialogMessageBox(this, "Nie można ustawić kontrahenta na paragonie.", 1u, "Ok", null);
                     return;
@@ -817,7 +817,7 @@ namespace SGTM
         
         private void SprawdzIlosc(Obiekty.Towar t)
         {
-            if (t.Rodzaj == 2 || dok.GetDokEnum() == Obiekty.DokumentEnum.KPW) return;
+            if (t.Rodzaj == 2 || dok.GetDokEnum() == Obiekty.DokumentEnum.PZ) return;
 
             decimal result = new decimal(0);
             foreach (Obiekty.Pozycja p in dok.Pozycje)
@@ -875,7 +875,7 @@ namespace SGTM
             switch (dokEnum)
             {
                 case Obiekty.DokumentEnum.FS:
-                case Obiekty.DokumentEnum.ZW:
+                case Obiekty.DokumentEnum.PAi:
                 case Obiekty.DokumentEnum.RS:
                     if (dok.PlatnoscKredytKwota > SubiektGTMobile.AppCode.Calculator.OgolemBrutto)
                     {
@@ -890,13 +890,13 @@ namespace SGTM
                     break;
 
                 case Obiekty.DokumentEnum.ZK:
-                case Obiekty.DokumentEnum.PAR:
+                case Obiekty.DokumentEnum.PA:
                     doZaplaty = SubiektGTMobile.AppCode.Calculator.OgolemBrutto;
                     doKredytu = new decimal(0);
                     break;
 
                 case Obiekty.DokumentEnum.WZ:
-                case Obiekty.DokumentEnum.KPW:
+                case Obiekty.DokumentEnum.PZ:
                     doZaplaty = SubiektGTMobile.AppCode.Calculator.OgolemNetto;
                     doKredytu = new decimal(0);
                     break;
@@ -908,7 +908,7 @@ namespace SGTM
             btbKredyt.Value = string.Format(AppCode.Globals.ci, "{0,0:N2}", doKredytu);
             btbWart.Value = string.Format(AppCode.Globals.ci, "{0,0:N2}", AppCode.Settings.TransakcjaSettings_Widok[dokEnum].wartoscBrutto ? SubiektGTMobile.AppCode.Calculator.WartoscBruttoRabat : SubiektGTMobile.AppCode.Calculator.WartoscNettoRabat);
             lbOgolem.Text = string.Format(AppCode.Globals.ci, "{0,0:N2}", AppCode.Settings.TransakcjaSettings_Widok[dokEnum].ogolemBrutto ? SubiektGTMobile.AppCode.Calculator.OgolemBrutto : SubiektGTMobile.AppCode.Calculator.OgolemNetto);
-            if (dokEnum == Obiekty.DokumentEnum.WZ || dokEnum == Obiekty.DokumentEnum.KPW)
+            if (dokEnum == Obiekty.DokumentEnum.WZ || dokEnum == Obiekty.DokumentEnum.PZ)
             {
                 lbDoZaplaty.Text = string.Format(AppCode.Globals.ci, "{0,0:N2}", SubiektGTMobile.AppCode.Calculator.OgolemNetto);
             }
@@ -1161,7 +1161,7 @@ namespace SGTM
                 Forms.tmgBox.ShowDialogMessageBox(this, "Nie ustawiono żadnej pozycji.", 1u, "Ok", null);
                 return;
             }
-            if (dok.KontrahentId == -1 && dok.GetDokEnum() != Obiekty.DokumentEnum.PAR)
+            if (dok.KontrahentId == -1 && dok.GetDokEnum() != Obiekty.DokumentEnum.PA)
             {
                 Forms.tmgBox.ShowDialogMessageBox(this, "Nie wybrano kontrahenta.", 1u, "Ok", null);
                 return;
@@ -1171,9 +1171,9 @@ namespace SGTM
             switch (typ)
             {
                 case Obiekty.DokumentEnum.FS:
-                case Obiekty.DokumentEnum.PAR:
+                case Obiekty.DokumentEnum.PA:
                 case Obiekty.DokumentEnum.RS:
-                case Obiekty.DokumentEnum.ZW:
+                case Obiekty.DokumentEnum.PAi:
                     if (dok.PlatnoscGotowkaKwota > 0 && !SubiektGTMobile.localDB.LocalDatabase.Uprawnienia.SprawdzUprawnienie(this, 1202))
                         return;
                     break;

@@ -22,7 +22,7 @@ namespace SubiektGTMobile
             cbNierozliczone.Checked = nierozliczone;
 
             dokEnum = Dokument.GetDokEnum(Settings.DokumentFind_dokTyp, Settings.DokumentFind_dokPodtyp);
-            btbTypDok.Value = (dokEnum == DokumentEnum.LackTypu ? null : Dokument.TypDokumentuToString(dokEnum));
+            btbTypDok.Value = (dokEnum == DokumentEnum.Undefined ? null : Dokument.TypDokumentuToString(dokEnum));
 
             khId = Settings.DokumentFind_khId;
 
@@ -88,7 +88,7 @@ namespace SubiektGTMobile
         void TextBoxCleared(object sender)
         {
             if (sender == btbTypDok)
-                dokEnum = DokumentEnum.LackTypu;
+                dokEnum = DokumentEnum.Undefined;
             else if (sender == btbKh)
                 khId = -1;
             else if (sender == btbDataOd)
@@ -118,7 +118,7 @@ namespace SubiektGTMobile
             {
                 SGTM.KontrahenciMain km = SGTM.Forms.GetKontrahenciMainForm();
                 km.Owner = this;
-                SGTM.Forms.elneroBox.ShowMessageBox(this, "Trwa wczytywanie danych...", false, null);
+                SGTM.Forms.tmgBox.ShowMessageBox(this, "Trwa wczytywanie danych...", false, null);
                 km.ShowDialog(true, null);
 
                 if (km.DialogResult == DialogResult.OK)
@@ -258,7 +258,7 @@ namespace SubiektGTMobile
             }
             else if (sender == btbTypDok)
             {
-                dokEnum = DokumentEnum.LackTypu;
+                dokEnum = DokumentEnum.Undefined;
                 btbTypDok.Value = null;
             }
             else if (sender == btbDataOd)
@@ -287,7 +287,7 @@ namespace SubiektGTMobile
         {
             if (sender == btbKh && !canChangeKh)
             {
-                SGTM.Forms.elneroBox.ShowDialogMessageBox(this, "Nie można zmienić kontrahenta będąc w jego kontekście", 1, "Ok", null);
+                SGTM.Forms.tmgBox.ShowDialogMessageBox(this, "Nie można zmienić kontrahenta będąc w jego kontekście", 1, "Ok", null);
                 return;
             }
 

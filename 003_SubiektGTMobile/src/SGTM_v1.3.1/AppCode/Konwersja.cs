@@ -64,7 +64,7 @@ namespace SubiektGTMobile.AppCode
 
             #region jak do jest nowsze wiec konwertuj
             tmgBox.ShowDialogMessageBox(parent, "Zainstalowano nową wersję aplikacji. Konieczna jest konwersja bazy danych.", 1, "Ok", null);
-            tmgBox.ShowMessageBox(parent, "Trwa konwersja...");
+            tmgBox.ShowMessageBox(parent, "Trwa konwersja...", false, null);
 
             Konwersja.db = db;
             Konwersja.parent = parent;
@@ -437,7 +437,7 @@ dok_Nr, ilosc, rabat, jm, cenaNettoPrzedRabatem, cenaBruttoPrzedRabatem, tw_Id, 
 
         static void Message(string message)
     {
-        tmgBox.ShowMessageBox(parent, message);
+        tmgBox.ShowMessageBox(parent, message, false, null);
     }
 
     static bool rowne(int a1, int a2, int a3, int b1, int b2, int b3)

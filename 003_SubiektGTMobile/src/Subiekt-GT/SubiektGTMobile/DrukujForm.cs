@@ -46,7 +46,7 @@ namespace SubiektGTMobile
 
 		public DialogResult ShowDialogKP(Obiekty.KPResult kpRes, string email)
 		{
-			return this.ShowDialog(-1, kpRes, email, Obiekty.DokumentEnum.Enum_Dokument_KP);
+			return this.ShowDialog(-1, kpRes, email, Obiekty.DokumentEnum.KP);
 		}
 
 		private DialogResult ShowDialog(int dokId, Obiekty.KPResult kpRes, string email, Obiekty.DokumentEnum dokenum)

@@ -18,7 +18,7 @@ namespace SubiektGTMobile.AppCode
         }
         protected object Run(Functions Functions, params object[] parameters)
         {
-            if (this.connProvider.IsConnected == Connected.Online)
+            if (this.connProvider.IsConnected == ConnectionState.CONNECTED)
             {
                 try
                 {

@@ -130,7 +130,7 @@ namespace SubiektGTMobile.AppCode
                 foreach (Pozycja poz in dok.Pozycje)
                 {
 
-                    if (poz.TwRodzaj != (int)TwRodzaj.Usluga)
+                    if (poz.TwRodzaj != (int)Towar.RodzajeEnum.Usługa)
                     {
                         listaBezOpakowanWPosortowana.Add(poz);
                     }
@@ -443,7 +443,7 @@ namespace SubiektGTMobile.AppCode
                     foreach (Pozycja poz in dok.Pozycje)
                     {
 
-                        if (poz.TwRodzaj == (int)TwRodzaj.Usluga)
+                        if (poz.TwRodzaj == (int)Towar.RodzajeEnum.Usługa)
                         {
                             listaZOpakowaniami.Add(poz);
                         }
@@ -615,7 +615,7 @@ namespace SubiektGTMobile.AppCode
                 foreach (Pozycja poz in dok.Pozycje)
                 {
 
-                    if (poz.TwRodzaj != (int)TwRodzaj.Usluga)
+                    if (poz.TwRodzaj != (int)Towar.RodzajeEnum.Usługa)
                     {
                         listaBezOpakowanWPosortowana.Add(poz);
                     }
@@ -895,7 +895,7 @@ namespace SubiektGTMobile.AppCode
                 foreach (Pozycja poz in dok.Pozycje)
                 {
 
-                    if (poz.TwRodzaj != (int)TwRodzaj.Usluga)
+                    if (poz.TwRodzaj != (int)Towar.RodzajeEnum.Usługa)
                     {
                         listaBezOpakowanWPosortowana.Add(poz);
                     }
@@ -1174,7 +1174,7 @@ namespace SubiektGTMobile.AppCode
                     foreach (Pozycja poz in dok.Pozycje)
                     {
 
-                        if (poz.TwRodzaj == (int)TwRodzaj.Usluga)
+                        if (poz.TwRodzaj == (int)Towar.RodzajeEnum.Usługa)
                         {
                             listaZOpakowaniami.Add(poz);
                         }
@@ -1299,7 +1299,7 @@ namespace SubiektGTMobile.AppCode
                 foreach (Pozycja poz in dok.Pozycje)
                 {
 
-                    if (poz.TwRodzaj != (int)TwRodzaj.Usluga)
+                    if (poz.TwRodzaj != (int)Towar.RodzajeEnum.Usługa)
                     {
                         listaBezOpakowanWPosortowana.Add(poz);
                     }
@@ -1576,7 +1576,7 @@ namespace SubiektGTMobile.AppCode
                     foreach (Pozycja poz in dok.Pozycje)
                     {
 
-                        if (poz.TwRodzaj == (int)TwRodzaj.Usluga)
+                        if (poz.TwRodzaj == (int)Towar.RodzajeEnum.Usługa)
                         {
                             listaZOpakowaniami.Add(poz);
                         }
@@ -1655,7 +1655,7 @@ namespace SubiektGTMobile.AppCode
                 {
                     case DokumentEnum.FS:
                     case DokumentEnum.RS:
-                    case DokumentEnum.PA:
+                    case DokumentEnum.PAi:
                         wydruk_dokument = Wydruk_FS_RS_PAi(dok);
                         break;
 
@@ -1663,7 +1663,7 @@ namespace SubiektGTMobile.AppCode
                         wydruk_dokument = Wydruk_ZK(dok);
                         break;
 
-                    case DokumentEnum.PAN:
+                    case DokumentEnum.PA:
                         wydruk_dokument = Wydruk_PA(dok);
                         break;
 
@@ -1687,7 +1687,7 @@ namespace SubiektGTMobile.AppCode
                     {
                         case DokumentEnum.FS:
                         case DokumentEnum.RS:
-                        case DokumentEnum.PA:
+                        case DokumentEnum.PAi:
                             droluc.Append(Wydruk_FS_RS_PAi(d));
                             break;
 
@@ -1695,7 +1695,7 @@ namespace SubiektGTMobile.AppCode
                             droluc.Append(Wydruk_ZK(d));
                             break;
 
-                        case DokumentEnum.PAN:
+                        case DokumentEnum.PA:
                             droluc.Append(Wydruk_PA(d));
                             break;
 

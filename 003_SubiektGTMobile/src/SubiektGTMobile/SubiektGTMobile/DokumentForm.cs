@@ -38,7 +38,7 @@ namespace SubiektGTMobile
 
             lbMiejsce.Text = dok.MiejsceWystawienia;
             lbData.Text = dok.DataWystawienia.ToString("d-MM-yyyy");
-            if (dokEnum == Obiekty.DokumentEnum.WydanieMagazynowe)
+            if (dokEnum == Obiekty.DokumentEnum.PZ)
             {
                 lbStrona.Text = "Wydał";
             }
@@ -54,7 +54,7 @@ namespace SubiektGTMobile
             lbPodtytul.Text = dok.Podtytul;
             lbUwagi.Text = dok.Uwagi;
 
-            if (dokEnum == Obiekty.DokumentEnum.Zamowienie)
+            if (dokEnum == Obiekty.DokumentEnum.ZK)
             {
                 panelZamLewy.Visible = true;
                 panelZamPrawy.Visible = true;
@@ -63,7 +63,7 @@ namespace SubiektGTMobile
                 panelFakLewy.Visible = false;
                 panelFakPrawy.Visible = false;
             }
-            else if (dokEnum == Obiekty.DokumentEnum.Faktura || dokEnum == Obiekty.DokumentEnum.PFaktura || dokEnum == Obiekty.DokumentEnum.FakturaMarza)
+            else if (dokEnum == Obiekty.DokumentEnum.FS || dokEnum == Obiekty.DokumentEnum.PAi || dokEnum == Obiekty.DokumentEnum.RS)
             {
                 panelZamLewy.Visible = false;
                 panelZamPrawy.Visible = false;
@@ -133,11 +133,11 @@ namespace SubiektGTMobile
 
         private void btKartotekaKh_Click(object sender, EventArgs e)
         {
-            SGTM.Forms.elneroBox.ShowMessageBox(this, "Trwa pobieranie danych...", false, null);
+            SGTM.Forms.tmgBox.ShowMessageBox(this, "Trwa pobieranie danych...", false, null);
             try
             {
                 Obiekty.Kontrahent obKh = (Obiekty.Kontrahent)SGTM.AppCode.DataProvider.KhAPI.ViewKontrahentDetails(dok.KontrahentId);
-                SGTM.Forms.elneroBox.HideMessageBox();
+                SGTM.Forms.tmgBox.HideMessageBox();
 
                 SGTM.KontrahenciDetailsForm f = SGTM.Forms.GetKontrahenciDetailsForm();
                 f.Owner = this;
@@ -145,7 +145,7 @@ namespace SubiektGTMobile
             }
             catch (Exception ex)
             {
-                SGTM.Forms.elneroBox.ShowDialogMessageBox(this, ex.Message, 1, "Ok", null);
+                SGTM.Forms.tmgBox.ShowDialogMessageBox(this, ex.Message, 1, "Ok", null);
             }
         }
 
@@ -165,7 +165,7 @@ namespace SubiektGTMobile
         {
             if (dok.TypDokumentu == 2 && dok.PodtypDokumentu == 2)
             {
-                SGTM.Forms.elneroBox.ShowDialogMessageBox(this, "Nie ma możliwości podglądu pozycji faktury zbiorczej.", 1, "Ok", null);
+                SGTM.Forms.tmgBox.ShowDialogMessageBox(this, "Nie ma możliwości podglądu pozycji faktury zbiorczej.", 1, "Ok", null);
                 return;
             }
 

@@ -332,7 +332,7 @@ namespace SubiektGTMobile.AppCode
         public bool PotwierdzDokument(string guid)
         {
             bool ret;
-            if (connProvider.IsConnected == SGTM.AppCode.DataBaseStatus.Connected)
+            if (connProvider.IsConnected == SGTM.AppCode.ConnectionState.CONNECTED)
             {
                 try
                 {
@@ -350,7 +350,7 @@ namespace SubiektGTMobile.AppCode
         public bool PotwierdzKP(string guid)
         {
             bool ret;
-            if (connProvider.IsConnected == SGTM.AppCode.DataBaseStatus.Connected)
+            if (connProvider.IsConnected == SGTM.AppCode.ConnectionState.CONNECTED)
             {
                 try
                 {

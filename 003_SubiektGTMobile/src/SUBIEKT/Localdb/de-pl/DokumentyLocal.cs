@@ -126,7 +126,7 @@ namespace SubiektGTMobile.localDB
         public void PotwierdzDok(string guid)
         {
             db.RunSQLNonQuery("update dok__Dokument set statusOffline=@status where guid=@guid",
-                new System.Data.SqlServerCe.SqlCeParameter("@status", (int)StatusDokumentuOffline.WYSŁANY),
+                new System.Data.SqlServerCe.SqlCeParameter("@status", (int)StatusDokumentuOffline.POTWIERDZONY),
                 new System.Data.SqlServerCe.SqlCeParameter("@guid", guid));
         }
 
@@ -151,7 +151,7 @@ namespace SubiektGTMobile.localDB
         public Dokument ViewDokumentDetails(int dokId)
         {
             System.Data.DataTable dt = db.RunSqlQuery("select * from dok__Dokument where dok_Id=@dokId", new System.Data.SqlServerCe.SqlCeParameter("@dokId", dokId));
-            if (dt.Rows.Count == 0 || dt.Rows[0]["statusOffline"].Equals((int)StatusDokumentuOffline.W_NAGŁÓWKACH))
+            if (dt.Rows.Count == 0 || dt.Rows[0]["statusOffline"].Equals((int)StatusDokumentuOffline.NAGŁÓWEK))
                 throw new Exception("Brak danych dokumentu w trybie off-line");
             Dokument result = new Dokument();
             System.Data.DataRow r = dt.Rows[0];
@@ -286,7 +286,7 @@ namespace SubiektGTMobile.localDB
         {
             System.Data.DataTable dt = db.RunSqlQuery("select count(dok_Id) from dok__Dokument where statusOffline=@B or statusOffline=@C", 
                 new System.Data.SqlServerCe.SqlCeParameter("@B", (int)StatusDokumentuOffline.NIE_ZAMKNIĘTY), 
-                new System.Data.SqlServerCe.SqlCeParameter("@C", (int)StatusDokumentuOffline.ZAMKNIĘTY));
+                new System.Data.SqlServerCe.SqlCeParameter("@C", (int)StatusDokumentuOffline.WYSŁANY));
             System.Data.DataTable dt2 = db.RunSqlQuery("select count(dok_Nr) from dok__KP");
             if (dt == null || dt2 == null)
                 return true;
@@ -319,14 +319,14 @@ namespace SubiektGTMobile.localDB
        /// <returns></returns>
         public System.Data.DataTable FindDokuments(DateTime odData, DateTime doData, int khId, int dokTyp, int dokPodtyp, Boolean naleznosci, Boolean tylkoMoje, int sortujWg)
         {
-            StringBuilder query = new StringBuilder("select dok_Id AS Id, symbol AS NrPelny, dok_DataWyst AS DataWyst, nazwaPelnaKontrahenta AS NazwaPelna, platnoscRazem AS Wartosc, pozostaloDoZaplatyKwota AS PozostaloDoZaplaty, platnoscKredytTerminRealizacji AS TerminPl, kontrahentId AS KhId, moj, typDokumentu AS Typ, podtypDokumentu AS Podtyp from dok__Dokument where (statusOffline="+(int)StatusDokumentuOffline.W_NAGŁÓWKACH +" OR statusOffline=" + (int)StatusDokumentuOffline.WYSŁANY + " OR statusOffline=" + (int)StatusDokumentuOffline.ZAMKNIĘTY + (naleznosci ? ") AND pozostaloDoZaplatyKwota<>0" : ")")+" AND dok_DataWyst BETWEEN '" + odData.ToString("yyyy-MM-dd") + "' AND '"+ doData.ToString("yyyy-MM-dd")+"'");
+            StringBuilder query = new StringBuilder("select dok_Id AS Id, symbol AS NrPelny, dok_DataWyst AS DataWyst, nazwaPelnaKontrahenta AS NazwaPelna, platnoscRazem AS Wartosc, pozostaloDoZaplatyKwota AS PozostaloDoZaplaty, platnoscKredytTerminRealizacji AS TerminPl, kontrahentId AS KhId, moj, typDokumentu AS Typ, podtypDokumentu AS Podtyp from dok__Dokument where (statusOffline="+(int)StatusDokumentuOffline.NAGŁÓWEK +" OR statusOffline=" + (int)StatusDokumentuOffline.POTWIERDZONY + " OR statusOffline=" + (int)StatusDokumentuOffline.WYSŁANY + (naleznosci ? ") AND pozostaloDoZaplatyKwota<>0" : ")")+" AND dok_DataWyst BETWEEN '" + odData.ToString("yyyy-MM-dd") + "' AND '"+ doData.ToString("yyyy-MM-dd")+"'");
 
             query.Append(khId >= 0 ? " AND kontrahentId=" + khId : "");
 
             if (dokTyp >= 0)
             {
                 query.Append(" AND typDokumentu=" + dokTyp);
-                query.Append(dokTyp != (int)DokumentEnum.MMZ ? " AND podtypDokumentu=" + dokPodtyp : " AND podtypDokumentu IN (0,2)");
+                query.Append(dokTyp != Dokument.GetTyp(DokumentEnum.FS) ? " AND podtypDokumentu=" + dokPodtyp : " AND podtypDokumentu IN (0,2)");
             }
 
             query.Append(tylkoMoje ? " AND moj=1" : "");
@@ -352,7 +352,7 @@ namespace SubiektGTMobile.localDB
         {
             List<string> guidDokumentow = new List<string>();
 
-            System.Data.DataTable t = db.RunSqlQuery("select guid from dok__Dokument where statusOffline=@status", new System.Data.SqlServerCe.SqlCeParameter("@status", (int)StatusDokumentuOffline.ZAMKNIĘTY));
+            System.Data.DataTable t = db.RunSqlQuery("select guid from dok__Dokument where statusOffline=@status", new System.Data.SqlServerCe.SqlCeParameter("@status", (int)StatusDokumentuOffline.WYSŁANY));
 
             foreach (var row in t.Rows)
                 guidDokumentow.Add((string)((System.Data.DataRow)row)[0]);
@@ -367,7 +367,7 @@ namespace SubiektGTMobile.localDB
         public List<string> PobierzGuidKPDoPotwierdzenia()
         {
             List<string> result = new List<string>();
-            System.Data.DataTable dt = db.RunSqlQuery("select guid from dok__KP where statusOffline=@status", new System.Data.SqlServerCe.SqlCeParameter("@status", (int)StatusDokumentuOffline.ZAMKNIĘTY));
+            System.Data.DataTable dt = db.RunSqlQuery("select guid from dok__KP where statusOffline=@status", new System.Data.SqlServerCe.SqlCeParameter("@status", (int)StatusDokumentuOffline.WYSŁANY));
 
             foreach (var row in dt.Rows)
                 result.Add((string)((System.Data.DataRow)row)[0]);
@@ -494,7 +494,7 @@ namespace SubiektGTMobile.localDB
             }
             catch (Exception) { db.RollBack(); }
 
-            if (status != StatusDokumentuOffline.WYSŁANY)
+            if (status != StatusDokumentuOffline.POTWIERDZONY)
                 PDA.UninstallPossible(false);
         }
 
@@ -504,7 +504,7 @@ namespace SubiektGTMobile.localDB
         /// </summary>
         public void UsunNaglowki()
         {
-            db.RunSQLNonQuery("delete from dok__Dokument where statusOffline=" + (int)StatusDokumentuOffline.W_NAGŁÓWKACH);
+            db.RunSQLNonQuery("delete from dok__Dokument where statusOffline=" + (int)StatusDokumentuOffline.NAGŁÓWEK);
         }
 
         /// <summary>
@@ -529,7 +529,7 @@ namespace SubiektGTMobile.localDB
                         new System.Data.SqlServerCe.SqlCeParameter("@typDokumentu", r[8]),
                         new System.Data.SqlServerCe.SqlCeParameter("@podtypDokumentu", r[9]),
                         new System.Data.SqlServerCe.SqlCeParameter("@moj", r[10]),
-                        new System.Data.SqlServerCe.SqlCeParameter("@status", (int)StatusDokumentuOffline.W_NAGŁÓWKACH)
+                        new System.Data.SqlServerCe.SqlCeParameter("@status", (int)StatusDokumentuOffline.NAGŁÓWEK)
                     );
                 else
                     db.RunSQLNonQuery("update dok__Dokument set symbol=@symbol,dok_DataWyst=@dok_DataWyst,nazwaPelnaKontrahenta=@nazwaPelnaKontrahenta,platnoscRazem=@platnoscRazem,pozostaloDoZaplatyKwota=@pozostaloDoZaplatyKwota,platnoscKredytTerminRealizacji=@platnoscKredytTerminRealizacji, kontrahentId=@kontrahentId where dok_Id=@dok_Id",
@@ -619,32 +619,30 @@ namespace SubiektGTMobile.localDB
             switch (ee)
             {
                 case DokumentEnum.FS:
-                case DokumentEnum.FSK:
+                case DokumentEnum.RS:
                 case DokumentEnum.WZ:
                 case DokumentEnum.PA:
-                case DokumentEnum.RO:
+                case DokumentEnum.PAi:
                     switch (f.StatusDokumentu)
                     {
-                        case (int)StatusDokumentu.WYSTAWIONY_LUB_WYDANY:
+                        case (int)StatusDokumentuEnum.Wywolany:
                             tapi.UpdateIloscDostepna(p.TowarId, -p.Ilosc);
                             break;
                     }
                     break;
-                case DokumentEnum.MMZ:
+                case DokumentEnum.ZK:
                     switch (f.StatusDokumentu)
                     {
-                        case (int)StatusDokumentu.W_DRODZE:
+                        case (int)StatusDokumentuEnum.Zarezerwowany:
                             tapi.UpdateIloscZarezerwowana(p.TowarId, p.Ilosc);
                             tapi.UpdateIloscDostepna(p.TowarId, -p.Ilosc);
                             break;
                     }
                     break;
-                case DokumentEnum.MMP:
-                    break;
                 case DokumentEnum.PZ:
                     switch (f.StatusDokumentu)
                     {
-                        case (int)StatusDokumentu.WYSTAWIONY_LUB_WYDANY:
+                        case (int)StatusDokumentuEnum.Wywolany:
                             tapi.UpdateIloscDostepna(p.TowarId, p.Ilosc);
                             break;
                     }
@@ -672,7 +670,7 @@ namespace SubiektGTMobile.localDB
         public System.Collections.Hashtable GetKwotyPozostale()
         {
             System.Data.DataTable dt = db.RunSqlQuery("select dok_Id,pozostaloDoZaplatyKwota from dok__Dokument where moj=1 and (statusOffline="
-                +(int)StatusDokumentuOffline.ZAMKNIĘTY+" or statusOffline="+(int)StatusDokumentuOffline.WYSŁANY+")");
+                +(int)StatusDokumentuOffline.WYSŁANY+" or statusOffline="+(int)StatusDokumentuOffline.POTWIERDZONY+")");
             System.Collections.Hashtable kwoty = new System.Collections.Hashtable();
             foreach (System.Data.DataRow r in dt.Rows)
             {
@@ -684,14 +682,14 @@ namespace SubiektGTMobile.localDB
         public System.Data.DataTable GetMojeDokIds()
         {
             System.Data.DataTable dt = db.RunSqlQuery("select dok_Id from dok__Dokument where moj=1 and (statusOffline="
-                + (int)StatusDokumentuOffline.ZAMKNIĘTY + " or statusOffline=" + (int)StatusDokumentuOffline.WYSŁANY + ")");
+                + (int)StatusDokumentuOffline.WYSŁANY + " or statusOffline=" + (int)StatusDokumentuOffline.POTWIERDZONY + ")");
             return dt;
         }
 
         public System.Collections.Hashtable GetTimestamps()
         {
             System.Data.DataTable dt = db.RunSqlQuery("select dok_Id, timestamp from dok__Dokument where moj=1 and (statusOffline="
-                + (int)StatusDokumentuOffline.ZAMKNIĘTY + " or statusOffline=" + (int)StatusDokumentuOffline.WYSŁANY + ")");
+                + (int)StatusDokumentuOffline.WYSŁANY + " or statusOffline=" + (int)StatusDokumentuOffline.POTWIERDZONY + ")");
             System.Collections.Hashtable timestamps = new System.Collections.Hashtable();
             foreach (System.Data.DataRow r in dt.Rows)
             {

@@ -181,7 +181,7 @@ namespace SGTM.AppCode
                     return -1;
                 }
                 else
-                    SGTM.Forms.tmgBox.ShowMessageBox(parent, "Trwa logowanie...", false);
+                    SGTM.Forms.tmgBox.ShowMessageBox(parent, "Trwa logowanie...", false, null);
             }
 
             if (connProvider.IsConnected != ConnectionState.CONNECTED)
@@ -233,10 +233,10 @@ namespace SGTM.AppCode
                             if (keyboard.DialogResult == DialogResult.OK)
                             {
                                 string oldPass = keyboard.result;
-                                SGTM.Forms.tmgBox.ShowMessageBox(parent, "Trwa próba zmiany hasła", false);
+                                SGTM.Forms.tmgBox.ShowMessageBox(parent, "Trwa próba zmiany hasła", false, null);
                                 if (ChangePassword(oldPass, haslo))
                                 {
-                                    SGTM.Forms.tmgBox.ShowMessageBox(parent, "Hasło zostało zmienione, trwa logowanie...", false);
+                                    SGTM.Forms.tmgBox.ShowMessageBox(parent, "Hasło zostało zmienione, trwa logowanie...", false, null);
                                     try
                                     {
                                         Konwertuj(parent);
@@ -380,7 +380,7 @@ namespace SGTM.AppCode
                 SGTM.Forms.tmgBox.ShowDialogMessageBox(parent, "Połączyłeś się z innym podmiotem niż ostatnio. Kontynuacja logowania spowoduje wyczyszczenie danych mobilnego Subiekta zapisanych na PDA.\nKontynuować?", 2, "Tak", "Nie");
                 if (SGTM.Forms.tmgBox.DialogResult == DialogResult.OK)
                 {
-                    SGTM.Forms.tmgBox.ShowMessageBox(parent, "Trwa usuwanie danych...", false);
+                    SGTM.Forms.tmgBox.ShowMessageBox(parent, "Trwa usuwanie danych...", false, null);
                     Settings.KhMainGridNr = 0;
                     Settings.TwMainGridNr = 0;
                     Settings.SaveToFile();
@@ -389,7 +389,7 @@ namespace SGTM.AppCode
                     UserInfo.DataBaseGUID = subiektGTConnection.dataBaseGUID;
                     UserInfo.WersjaProgramu = Globals.WersjaKlienta;
                     UserInfo.Save();
-                    SGTM.Forms.tmgBox.ShowMessageBox(parent, "Usunięto. Trwa logowanie...", false);
+                    SGTM.Forms.tmgBox.ShowMessageBox(parent, "Usunięto. Trwa logowanie...", false, null);
                     
                     return true;
                 }

@@ -35,7 +35,7 @@ namespace SubiektGTMobile.AppCode
 
             if (wzorzecDomyslny == 0) // wzorzec standardowy z GT
             {
-                SGTM.Forms.tmgBox.ShowMessageBox(parent, "Trwa pobieranie wydruku z serwera...", false);
+                SGTM.Forms.tmgBox.ShowMessageBox(parent, "Trwa pobieranie wydruku z serwera...", false, null);
 
                 Wydruk wydruk = null;
                 if (Settings.Wydruki_zapisz || Settings.Wydruki_otworz)
@@ -58,7 +58,7 @@ namespace SubiektGTMobile.AppCode
                 {
                     if (wydruk == null || wydruk.Type != 1)
                     {
-                        SGTM.Forms.tmgBox.ShowMessageBox(parent, "Trwa pobieranie danych wydruku...", false);
+                        SGTM.Forms.tmgBox.ShowMessageBox(parent, "Trwa pobieranie danych wydruku...", false, null);
                         wydruk = (Wydruk)Run(Functions.GetFile, dokId,(byte)1,false);
                     }
                     Printer.PrintAsync(wydruk.Data, parent);
@@ -95,11 +95,11 @@ namespace SubiektGTMobile.AppCode
             if (!Settings.Wydruki_otworz && !Settings.Wydruki_drukuj && !Settings.Wydruki_zapisz)
                 return;
 
-            int wzorzecDomyslny = GetWzorzecDomyslny(DokumentEnum.KasaPrzyjecieZKP);
+            int wzorzecDomyslny = GetWzorzecDomyslny(DokumentEnum.KP);
 
             if (wzorzecDomyslny == 0) // wzorzec standardowy z GT
             {
-                SGTM.Forms.tmgBox.ShowMessageBox(parent, "Trwa pobieranie wydruku z serwera...", false);
+                SGTM.Forms.tmgBox.ShowMessageBox(parent, "Trwa pobieranie wydruku z serwera...", false, null);
 
                 Wydruk wydruk = null;
                 if (Settings.Wydruki_zapisz || Settings.Wydruki_otworz)
@@ -122,7 +122,7 @@ namespace SubiektGTMobile.AppCode
                 {
                     if (wydruk == null || wydruk.Type != 1)
                     {
-                        SGTM.Forms.tmgBox.ShowMessageBox(parent, "Trwa pobieranie danych wydruku...", false);
+                        SGTM.Forms.tmgBox.ShowMessageBox(parent, "Trwa pobieranie danych wydruku...", false, null);
                         wydruk = (Wydruk)Run(Functions.GetFile, kpres.Id, (byte)1,true);
                     }
                     Printer.PrintAsync(wydruk.Data, parent);
@@ -178,7 +178,7 @@ namespace SubiektGTMobile.AppCode
 
         public void DrukujWieleDokumentowKP(List<KPResult> kps, MasterForm parent)
         {
-            SGTM.Forms.tmgBox.ShowMessageBox(parent, "Trwa pobieranie wydruków...", false);
+            SGTM.Forms.tmgBox.ShowMessageBox(parent, "Trwa pobieranie wydruków...", false, null);
             Printer.PrintAsync(WzorceWydruku.PrzygotujWydrukKP_WieleDokumentow(kps), parent);
         }
 

@@ -238,7 +238,7 @@ namespace SGTM
 
         private void btbGrupaCecha_MouseDown(object sender, MouseEventArgs e)
         {
-            GridComboBox box = tmgBox.gComboBox;
+            GridComboBox box = gComboBox;
             box.Owner = this;
             if (sender == btbGrupa)
             {
@@ -263,7 +263,7 @@ namespace SGTM
 
         private void btbGrupaCechaF_MouseDown(object sender, MouseEventArgs e)
         {
-            GridComboBox box = tmgBox.gComboBox;
+            GridComboBox box = gComboBox;
             box.Owner = this;
             if (sender == btbGrupaF)
             {

@@ -953,7 +953,7 @@ namespace SGTM
             catch (NotAvaibleOfflineException)
             {
                 System.Threading.Thread.CurrentThread.Priority = System.Threading.ThreadPriority.BelowNormal;
-                for (int i = 0; i < 50 && AppCode.DataProvider.ConnProvider.IsConnected != ConnectionState.Connected; i++)
+                for (int i = 0; i < 50 && AppCode.DataProvider.ConnProvider.IsConnected != ConnectionState.CONNECTED; i++)
                 {
                     if (this.stop) break;
                     if (i % 5 == 0) Forms.tmgBox.ShowMessageBox(this, "Trwa próba odzyskania połączenia. Jeżeli połączenie nie zostanie odzyskane, wyświetlone zostaną wyniki lokalne...\n" + (10 - (i / 5)), true, "Przerwij");

@@ -423,7 +423,7 @@ namespace SubiektGTMobile
 
         private void bt_MouseDown(object sender, MouseEventArgs e)
         {
-            if (SGTM.AppCode.DataProvider.ConnProvider.IsConnected == SGTM.AppCode.DataProvider.CConnProvider.ConnectivityOption.isConnected)
+            if (SGTM.AppCode.DataProvider.ConnProvider.IsConnected == SGTM.AppCode.ConnectionState.CONNECTED)
             {
                 if (sender == this.btKh)
                 {
@@ -546,7 +546,7 @@ namespace SubiektGTMobile
                     this.btbDataOd.Value = kal.Date.ToString("d-MM-yyyy");
                 }
             }
-            else if (eGesture == GesturePlugin.GestureEnum.gestSwipeLeft)
+            else if (eGesture == GesturePlugin.GestureEnum.gestLeft)
             {
                 this.dataTmp = new DateTime(1900, 1, 1);
                 this.btbDataOd.Value = "";

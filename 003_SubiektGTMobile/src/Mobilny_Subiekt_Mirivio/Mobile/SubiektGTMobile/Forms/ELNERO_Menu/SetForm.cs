@@ -36,8 +36,8 @@ namespace SubiektGTMobile
             frm.ShowDialog(UserInfo.IP, UserInfo.Port, false);
             if (frm.DialogResult == DialogResult.OK)
             {
-                Forms.elneroBox.ShowDialogMessageBox(this, "Parametry połączenia zostały zapisane. Należy ponownie uruchomić program.", 1, "Ok", null);
-                Forms.elneroBox.ShowMessageBox(this, "Trwa zamykanie programu...",false ,null);
+                Forms.tmgBox.ShowDialogMessageBox(this, "Parametry połączenia zostały zapisane. Należy ponownie uruchomić program.", 1, "Ok", null);
+                Forms.tmgBox.ShowMessageBox(this, "Trwa zamykanie programu...",false ,null);
                 this.CloseApplication();
             }
             frm.Dispose();
@@ -47,7 +47,7 @@ namespace SubiektGTMobile
         {
             if (!DataProvider.ConnProvider.HasNetwork)
             {
-                Forms.elneroBox.ShowDialogMessageBox(this, "Zmienić hasło można tylko wtedy, gdy jest aktywne połączenie z Internetem", 1, "Ok", null);
+                Forms.tmgBox.ShowDialogMessageBox(this, "Zmienić hasło można tylko wtedy, gdy jest aktywne połączenie z Internetem", 1, "Ok", null);
                 return;
             }
 
@@ -59,20 +59,20 @@ namespace SubiektGTMobile
             {
                 try
                 {
-                    Forms.elneroBox.ShowMessageBox(this, "Trwa próba zmiany hasła",false, null);
+                    Forms.tmgBox.ShowMessageBox(this, "Trwa próba zmiany hasła",false, null);
                     if (SGTM.AppCode.DataProvider.SprawdzHasloIZaloguj(kb.result))
                     {
                         if (DataProvider.ChangePassword("", kb.result))
                         {
                             this.DialogResult = DialogResult.OK;
                             SGTM.AppCode.TempData.Blocked = false;
-                            Forms.elneroBox.HideMessageBox();
+                            Forms.tmgBox.HideMessageBox();
                         }
                         else
-                            Forms.elneroBox.ShowDialogMessageBox(this, "Nieprawidłowe stare hasło", 1, "Ok", null);
+                            Forms.tmgBox.ShowDialogMessageBox(this, "Nieprawidłowe stare hasło", 1, "Ok", null);
                     }
                     else
-                        Forms.elneroBox.ShowDialogMessageBox(this, "Nowe hasło nie jest poprawne", 1, "Ok", null);
+                        Forms.tmgBox.ShowDialogMessageBox(this, "Nowe hasło nie jest poprawne", 1, "Ok", null);
                 }
                 catch (SGTM.AppCode.ServerException ex)
                 {
@@ -87,7 +87,7 @@ namespace SubiektGTMobile
                     }
                     DataProvider.ConnProvider.SetConnState(SGTM.AppCode.ConnectionState.BAD_PASSWORD,message);
                     
-                    Forms.elneroBox.ShowDialogMessageBox(this, "Błąd logowania.\n" + message, 1, "Ok", null);
+                    Forms.tmgBox.ShowDialogMessageBox(this, "Błąd logowania.\n" + message, 1, "Ok", null);
                 }
             }
         }
@@ -105,15 +105,15 @@ namespace SubiektGTMobile
 
         private void btKompaktuj_MouseDown(object sender, MouseEventArgs e)
         {
-            Forms.elneroBox.ShowMessageBox(this, "Trwa kompaktowanie bazy danych, proszę czekać...", false, null);
+            Forms.tmgBox.ShowMessageBox(this, "Trwa kompaktowanie bazy danych, proszę czekać...", false, null);
             try
             {
                 localDB.LocalDatabase.Compact();
-                Forms.elneroBox.ShowDialogMessageBox(this, "Kompaktowanie zakończone.", 1, "Ok", null);
+                Forms.tmgBox.ShowDialogMessageBox(this, "Kompaktowanie zakończone.", 1, "Ok", null);
             }
             catch (Exception ex)
             {
-                Forms.elneroBox.ShowDialogMessageBox(this, "Nie udało się skompaktować bazy:\n\n" + ex.Message, 1, "Ok", null);
+                Forms.tmgBox.ShowDialogMessageBox(this, "Nie udało się skompaktować bazy:\n\n" + ex.Message, 1, "Ok", null);
             }
         }
 

@@ -106,7 +106,7 @@ namespace SubiektGTMobile
             {
                 if (!grid.SelectedRow[2].Equals("TXT"))
                 {
-                    Forms.elneroBox.ShowDialogMessageBox(this, "mobilny Subiekt umożliwia drukowanie tylko plików w formacie TXT", 1, "Anuluj", null);
+                    Forms.tmgBox.ShowDialogMessageBox(this, "mobilny Subiekt umożliwia drukowanie tylko plików w formacie TXT", 1, "Anuluj", null);
                     return;
                 }
  
@@ -116,7 +116,7 @@ namespace SubiektGTMobile
                 }
                 catch (Exception e)
                 {
-                    Forms.elneroBox.ShowDialogMessageBox(this, e.Message, 1, "Ok", null);
+                    Forms.tmgBox.ShowDialogMessageBox(this, e.Message, 1, "Ok", null);
                 }
             }
         }
@@ -132,7 +132,7 @@ namespace SubiektGTMobile
                 }
                 catch (Exception e)
                 {
-                    Forms.elneroBox.ShowDialogMessageBox(this, e.Message, 1, "Ok", null);
+                    Forms.tmgBox.ShowDialogMessageBox(this, e.Message, 1, "Ok", null);
                 }
             }
         }
@@ -146,7 +146,7 @@ namespace SubiektGTMobile
             }
             catch (Exception e)
             {
-                Forms.elneroBox.ShowDialogMessageBox(this, e.Message, 1, "Ok", null);
+                Forms.tmgBox.ShowDialogMessageBox(this, e.Message, 1, "Ok", null);
             }
         }
 
@@ -156,13 +156,13 @@ namespace SubiektGTMobile
             {
                 try
                 {
-                    Forms.elneroBox.ShowMessageBox(this, "Trwa otwieranie pliku...", false, null);
+                    Forms.tmgBox.ShowMessageBox(this, "Trwa otwieranie pliku...", false, null);
                     AppCode.DocFilesManager.OpenFileInExternalApplication(Settings.Wydruki_path + grid.SelectedRow[0]);
-                    Forms.elneroBox.HideMessageBox();
+                    Forms.tmgBox.HideMessageBox();
                 }
                 catch
                 {
-                    Forms.elneroBox.ShowDialogMessageBox(this, "Nie udało się otworzyć pliku. Sprawdź ustawienia wydruków.", 1, "Ok",null );
+                    Forms.tmgBox.ShowDialogMessageBox(this, "Nie udało się otworzyć pliku. Sprawdź ustawienia wydruków.", 1, "Ok",null );
                 }
             }
         }

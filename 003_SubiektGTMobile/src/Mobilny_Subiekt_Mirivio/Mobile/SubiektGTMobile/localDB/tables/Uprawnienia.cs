@@ -37,7 +37,7 @@ namespace SubiektGTMobile.localDB
 
             if (!ret)
             {
-                Forms.elneroBox.ShowDialogMessageBox(form, sb.ToString(), 1, "Ok", null);
+                Forms.tmgBox.ShowDialogMessageBox(form, sb.ToString(), 1, "Ok", null);
                 return false;
             }
             return true;

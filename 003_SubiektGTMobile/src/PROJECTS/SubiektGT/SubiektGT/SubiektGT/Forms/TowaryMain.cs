@@ -321,7 +321,7 @@ namespace SGTM
 			}
 			catch (Exception ex)
 			{
-				Forms.tmgBox.ShowDialogMessageBox(this, ex.Message, 1, "Ok");
+				Forms.tmgBox.ShowDialogMessageBox(this, ex.Message, 1, "Ok", null);
 				return false;
 			}
 		}
@@ -331,7 +331,7 @@ namespace SGTM
 			contextMenu.Visible = false;
 			if (grid.SelectedRow == null)
 			{
-				Forms.tmgBox.ShowDialogMessageBox(this, "Nie wybrano towaru", 1, "Ok");
+				Forms.tmgBox.ShowDialogMessageBox(this, "Nie wybrano towaru", 1, "Ok", null);
 				return;
 			}
 			if (TowarDataAvaible(null))
@@ -354,7 +354,7 @@ namespace SGTM
 						}
 						catch (Exception ex)
 						{
-							Forms.tmgBox.ShowDialogMessageBox(this, ex.Message, 1, "Ok");
+							Forms.tmgBox.ShowDialogMessageBox(this, ex.Message, 1, "Ok", null);
 						}
 					}
 				}
@@ -395,7 +395,7 @@ namespace SGTM
 				case "Pokaż":
 					if (grid.SelectedRow == null)
 					{
-						Forms.tmgBox.ShowDialogMessageBox(this, "Nie wybrano towaru", 1, "Ok");
+						Forms.tmgBox.ShowDialogMessageBox(this, "Nie wybrano towaru", 1, "Ok", null);
 						return;
 					}
 					if ((TowarDataAvaible(null)))

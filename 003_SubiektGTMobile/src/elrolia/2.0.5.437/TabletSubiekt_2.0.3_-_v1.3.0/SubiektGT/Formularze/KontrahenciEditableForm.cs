@@ -641,7 +641,7 @@ namespace SGTM
 				}
 			}
 			else
-				if(eGesture==SubiektGTMobile.GesturePlugin.GestureEnum.gestSpecialAction)
+				if(eGesture==SubiektGTMobile.GesturePlugin.GestureEnum.gestTapAndHold)
 			{													// przytrzymano...
 				noweTelefony[i]=null;
 				tb.FieldName="Telefon/Faks:";
