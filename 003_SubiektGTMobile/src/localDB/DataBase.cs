@@ -108,8 +108,11 @@ namespace SubiektGTMobile.localDB
 
         public void CommitTransaction()
         {
-            transaction.Commit();
-            transaction = null;
+            if (transaction != null)
+            {
+                transaction.Commit();
+                transaction = null;
+            }
         }
 
         public void RollBack()
