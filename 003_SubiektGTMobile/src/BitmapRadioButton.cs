@@ -91,7 +91,7 @@ namespace SubiektGTMobile
                 this.wasPainted = true;
             }
 
-            this.bufor = new Bitmap(this.Width, this.Height, PixelFormat.Format16bppRgb565);
+            this.bufor = new Bitmap(this.Width, this.Height, PixelFormat.Format32bppRgb);
             gr = Graphics.FromImage(this.bufor);
             this.textBrush = new SolidBrush(Color.Black);
             this.textFormat = new StringFormat();

@@ -99,7 +99,7 @@ namespace SubiektGTMobile
                 this.wasPainted = true;
             }
 
-            bufor = new Bitmap(this.Width, this.Height, Imaging.PixelFormat.Format16bppRgb565);
+            bufor = new Bitmap(this.Width, this.Height, Imaging.PixelFormat.Format32bppRgb);
             gr = Graphics.FromImage(bufor);
 
             textBrush = new SolidBrush(Color.Black);

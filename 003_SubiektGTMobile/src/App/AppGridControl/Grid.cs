@@ -1266,30 +1266,30 @@ namespace SGTM
         /// </summary>
         private unsafe void drawSuwak()
         {
-            BitmapData bufordata = bufor.LockBits(buforRect, ImageLockMode.ReadWrite, System.Drawing.Imaging.PixelFormat.Format16bppRgb565);
+            BitmapData bufordata = bufor.LockBits(buforRect, ImageLockMode.ReadWrite, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
 
             if (pageCount > 1 || hasPrev)
             {
                 if (page != 1 || hasPrev)
                 {
-                    int pr = bufordata.Stride / 2 - itemWidth;
+                    int pr = bufordata.Stride / 4 - itemWidth;
                     fixed (ushort* leftArrow = leftArrowTab)
                     {
                         ushort* strzalL = leftArrow;
-                        ushort* dr = (ushort*)((short*)bufordata.Scan0 + bufor.Width - (itemWidth + itemWidth) + (bufor.Width) * (bufor.Height - itemHeight - 1));
+                        uint* dr = (uint*)((uint*)bufordata.Scan0 + bufor.Width - (itemWidth + itemWidth) + (bufor.Width) * (bufor.Height - itemHeight - 1));
                         for (int i = 0; i < itemHeight; i++)
                         {
                             for (int j = 0; j < itemWidth; j++)
                             {
                                 if (*(strzalL) != leftArrowTabTransparentColor)
                                 {
-                                    ushort dr1 = (ushort)(*dr & 0b1111100000011111);
-                                    ushort dr2 = (ushort)(*dr & 0b0000011111100000);
+                                    ushort dr1 = (ushort)(BitmapProvider.To565(*dr) & 0b1111100000011111);
+                                    ushort dr2 = (ushort)(BitmapProvider.To565(*dr) & 0b0000011111100000);
                                     ushort stra1 = (ushort)(*strzalL & 0b1111100000011111);
                                     ushort stra2 = (ushort)(*strzalL & 0b0000011111100000);
 
-                                    *dr = (ushort)((((dr1 + ((dr1 & andm[4 - alpha]) << shlm[4 - alpha])) >> shrm[4 - alpha]) & 0b1111100000011111) + (((dr2 + ((dr2 & andm[4 - alpha]) << shlm[4 - alpha])) >> shrm[4 - alpha]) & 0b0000011111100000));
-                                    *dr += (ushort)((((stra1 + ((stra1 & andm[alpha]) << shlm[alpha])) >> shrm[alpha]) & 0b1111100000011111) + (((stra2 + ((stra2 & andm[alpha]) << shlm[alpha])) >> shrm[alpha]) & 0b0000011111100000));
+                                    ushort d565 = (ushort)((((dr1 + ((dr1 & andm[4 - alpha]) << shlm[4 - alpha])) >> shrm[4 - alpha]) & 0b1111100000011111) + (((dr2 + ((dr2 & andm[4 - alpha]) << shlm[4 - alpha])) >> shrm[4 - alpha]) & 0b0000011111100000));
+                                    *dr = BitmapProvider.From565((ushort)(d565 + (ushort)((((stra1 + ((stra1 & andm[alpha]) << shlm[alpha])) >> shrm[alpha]) & 0b1111100000011111) + (((stra2 + ((stra2 & andm[alpha]) << shlm[alpha])) >> shrm[alpha]) & 0b0000011111100000))));
                                 }
 
                                 dr++;
@@ -1302,25 +1302,25 @@ namespace SGTM
 
                 if (page < pageCount || hasNext)
                 {
-                    int pr = bufordata.Stride / 2 - itemWidth;
+                    int pr = bufordata.Stride / 4 - itemWidth;
 
                     fixed (ushort* rightArrow = rightArrowTab)
                     {
                         ushort* strzalP = rightArrow;
-                        ushort* dr = (ushort*)((short*)bufordata.Scan0 + (bufor.Width - (itemWidth)) + (bufor.Width) * (bufor.Height - itemHeight - 1));
+                        uint* dr = (uint*)((uint*)bufordata.Scan0 + (bufor.Width - (itemWidth)) + (bufor.Width) * (bufor.Height - itemHeight - 1));
                         for (int i = 0; i < itemHeight; i++)
                         {
                             for (int j = 0; j < itemWidth; j++)
                             {
                                 if (*(strzalP) != rightArrowTabTransparentColor)
                                 {
-                                    ushort dr1 = (ushort)(*dr & 0b1111100000011111);
-                                    ushort dr2 = (ushort)(*dr & 0b0000011111100000);
+                                    ushort dr1 = (ushort)(BitmapProvider.To565(*dr) & 0b1111100000011111);
+                                    ushort dr2 = (ushort)(BitmapProvider.To565(*dr) & 0b0000011111100000);
                                     ushort stra1 = (ushort)(*strzalP & 0b1111100000011111);
                                     ushort stra2 = (ushort)(*strzalP & 0b0000011111100000);
 
-                                    *dr = (ushort)((((dr1 + ((dr1 & andm[4 - alpha]) << shlm[4 - alpha])) >> shrm[4 - alpha]) & 0b1111100000011111) + (((dr2 + ((dr2 & andm[4 - alpha]) << shlm[4 - alpha])) >> shrm[4 - alpha]) & 0b0000011111100000));
-                                    *dr += (ushort)((((stra1 + ((stra1 & andm[alpha]) << shlm[alpha])) >> shrm[alpha]) & 0b1111100000011111) + (((stra2 + ((stra2 & andm[alpha]) << shlm[alpha])) >> shrm[alpha]) & 0b0000011111100000));
+                                    ushort d565 = (ushort)((((dr1 + ((dr1 & andm[4 - alpha]) << shlm[4 - alpha])) >> shrm[4 - alpha]) & 0b1111100000011111) + (((dr2 + ((dr2 & andm[4 - alpha]) << shlm[4 - alpha])) >> shrm[4 - alpha]) & 0b0000011111100000));
+                                    *dr = BitmapProvider.From565((ushort)(d565 + (ushort)((((stra1 + ((stra1 & andm[alpha]) << shlm[alpha])) >> shrm[alpha]) & 0b1111100000011111) + (((stra2 + ((stra2 & andm[alpha]) << shlm[alpha])) >> shrm[alpha]) & 0b0000011111100000))));
                                 }
 
                                 dr++;
@@ -1337,26 +1337,26 @@ namespace SGTM
 
             if (visible1Function != -1)
             {
-                pri = bufordata.Stride / 2 - itemWidth;
+                pri = bufordata.Stride / 4 - itemWidth;
 
                 fixed (ushort* func1 = &functionTab[visible1Function][0])
                 {
                     ushort func1TC = functionTabTransparentColors[visible1Function];
                     ushort* strzalU = func1;
-                    ushort* dr = (ushort*)((short*)bufordata.Scan0 + (bufor.Width - itemWidth));
+                    uint* dr = (uint*)((uint*)bufordata.Scan0 + (bufor.Width - itemWidth));
                     for (int i = 0; i < itemHeight; i++)
                     {
                         for (int j = 0; j < itemWidth; j++)
                         {
                             if (*(strzalU) != func1TC)
                             {
-                                ushort dr1 = (ushort)(*dr & 0b1111100000011111);
-                                ushort dr2 = (ushort)(*dr & 0b0000011111100000);
+                                ushort dr1 = (ushort)(BitmapProvider.To565(*dr) & 0b1111100000011111);
+                                ushort dr2 = (ushort)(BitmapProvider.To565(*dr) & 0b0000011111100000);
                                 ushort stra1 = (ushort)(*strzalU & 0b1111100000011111);
                                 ushort stra2 = (ushort)(*strzalU & 0b0000011111100000);
 
-                                *dr = (ushort)((((dr1 + ((dr1 & andm[4 - alpha]) << shlm[4 - alpha])) >> shrm[4 - alpha]) & 0b1111100000011111) + (((dr2 + ((dr2 & andm[4 - alpha]) << shlm[4 - alpha])) >> shrm[4 - alpha]) & 0b0000011111100000));
-                                *dr += (ushort)((((stra1 + ((stra1 & andm[alpha]) << shlm[alpha])) >> shrm[alpha]) & 0b1111100000011111) + (((stra2 + ((stra2 & andm[alpha]) << shlm[alpha])) >> shrm[alpha]) & 0b0000011111100000));
+                                ushort d565 = (ushort)((((dr1 + ((dr1 & andm[4 - alpha]) << shlm[4 - alpha])) >> shrm[4 - alpha]) & 0b1111100000011111) + (((dr2 + ((dr2 & andm[4 - alpha]) << shlm[4 - alpha])) >> shrm[4 - alpha]) & 0b0000011111100000));
+                                *dr = BitmapProvider.From565((ushort)(d565 + (ushort)((((stra1 + ((stra1 & andm[alpha]) << shlm[alpha])) >> shrm[alpha]) & 0b1111100000011111) + (((stra2 + ((stra2 & andm[alpha]) << shlm[alpha])) >> shrm[alpha]) & 0b0000011111100000))));
                             }
 
                             dr++;
@@ -1370,26 +1370,26 @@ namespace SGTM
 
             if (visible2Function != -1)
             {
-                pri = bufordata.Stride / 2 - itemWidth;
+                pri = bufordata.Stride / 4 - itemWidth;
 
                 fixed (ushort* func2 = &functionSettingsTab[visible2Function][0])
                 {
                     ushort func2TC = functionSettingsTabTransparentColors[visible2Function];
                     ushort* strzalU = func2;
-                    ushort* dr = (ushort*)((short*)bufordata.Scan0 + (bufor.Width - itemWidth) + (bufor.Width) * (itemHeight));
+                    uint* dr = (uint*)((uint*)bufordata.Scan0 + (bufor.Width - itemWidth) + (bufor.Width) * (itemHeight));
                     for (int i = 0; i < itemHeight; i++)
                     {
                         for (int j = 0; j < itemWidth; j++)
                         {
                             if (*(strzalU) != func2TC)
                             {
-                                ushort dr1 = (ushort)(*dr & 0b1111100000011111);
-                                ushort dr2 = (ushort)(*dr & 0b0000011111100000);
+                                ushort dr1 = (ushort)(BitmapProvider.To565(*dr) & 0b1111100000011111);
+                                ushort dr2 = (ushort)(BitmapProvider.To565(*dr) & 0b0000011111100000);
                                 ushort stra1 = (ushort)(*strzalU & 0b1111100000011111);
                                 ushort stra2 = (ushort)(*strzalU & 0b0000011111100000);
 
-                                *dr = (ushort)((((dr1 + ((dr1 & andm[4 - alpha]) << shlm[4 - alpha])) >> shrm[4 - alpha]) & 0b1111100000011111) + (((dr2 + ((dr2 & andm[4 - alpha]) << shlm[4 - alpha])) >> shrm[4 - alpha]) & 0b0000011111100000));
-                                *dr += (ushort)((((stra1 + ((stra1 & andm[alpha]) << shlm[alpha])) >> shrm[alpha]) & 0b1111100000011111) + (((stra2 + ((stra2 & andm[alpha]) << shlm[alpha])) >> shrm[alpha]) & 0b0000011111100000));
+                                ushort d565 = (ushort)((((dr1 + ((dr1 & andm[4 - alpha]) << shlm[4 - alpha])) >> shrm[4 - alpha]) & 0b1111100000011111) + (((dr2 + ((dr2 & andm[4 - alpha]) << shlm[4 - alpha])) >> shrm[4 - alpha]) & 0b0000011111100000));
+                                *dr = BitmapProvider.From565((ushort)(d565 + (ushort)((((stra1 + ((stra1 & andm[alpha]) << shlm[alpha])) >> shrm[alpha]) & 0b1111100000011111) + (((stra2 + ((stra2 & andm[alpha]) << shlm[alpha])) >> shrm[alpha]) & 0b0000011111100000))));
                             }
 
                             dr++;
@@ -1419,7 +1419,7 @@ namespace SGTM
                 wasPainted = true;
             }
 
-            bufor = new Bitmap(Width, Height, System.Drawing.Imaging.PixelFormat.Format16bppRgb565);
+            bufor = new Bitmap(Width, Height, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
             buforGr = Graphics.FromImage(bufor);
             if (tahPanel == null)
             {

@@ -59,8 +59,8 @@ namespace SGTM
       cw = c + 1;
 			width = wdth;
 			height = hght;
-			bufor = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format16bppRgb565);
-			tmpbkg = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format16bppRgb565);
+			bufor = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
+			tmpbkg = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
 			Graphics g = Graphics.FromImage(bufor);
 			g.Clear(transparentColor);
 			g.Dispose();
@@ -115,20 +115,20 @@ namespace SGTM
 
 			bkgData = bkg.LockBits(new Rectangle(0, 0, bkg.Width, bkg.Height), 
 				System.Drawing.Imaging.ImageLockMode.ReadOnly,
-				System.Drawing.Imaging.PixelFormat.Format16bppRgb565);
+				System.Drawing.Imaging.PixelFormat.Format32bppRgb);
       
 			System.Drawing.Imaging.BitmapData tmpData;
       
 			tmpData = tmpbkg.LockBits(buforRect, 
 				System.Drawing.Imaging.ImageLockMode.WriteOnly,
-        System.Drawing.Imaging.PixelFormat.Format16bppRgb565);
+        System.Drawing.Imaging.PixelFormat.Format32bppRgb);
 
-      ushort* bkgPtr = (ushort*)((short*)bkgData.Scan0 + Location.X + Location.Y * bkg.Width);
-      ushort* tmpPtr = (ushort*)tmpData.Scan0;
+      uint* bkgPtr = (uint*)((uint*)bkgData.Scan0 + Location.X + Location.Y * bkg.Width);
+      uint* tmpPtr = (uint*)tmpData.Scan0;
 
 			int offset = bkg.Width - width;
-      int bkgOffset = (bkgData.Stride >> 1) - bkg.Width + offset;
-      int tmpOffset = (tmpData.Stride >> 1) - width;
+      int bkgOffset = (bkgData.Stride >> 2) - bkg.Width + offset;
+      int tmpOffset = (tmpData.Stride >> 2) - width;
 
 
       for (int j = 0; j < height; ++j)
@@ -151,12 +151,12 @@ namespace SGTM
     {
       System.Drawing.Imaging.BitmapData bmp = bufor.LockBits(buforRect,
         System.Drawing.Imaging.ImageLockMode.WriteOnly,
-        System.Drawing.Imaging.PixelFormat.Format16bppRgb565);
+        System.Drawing.Imaging.PixelFormat.Format32bppRgb);
       System.Drawing.Imaging.BitmapData tmp = tmpbkg.LockBits(buforRect,
         System.Drawing.Imaging.ImageLockMode.ReadOnly,
-        System.Drawing.Imaging.PixelFormat.Format16bppRgb565);
+        System.Drawing.Imaging.PixelFormat.Format32bppRgb);
 
-      int offset = (bmp.Stride >> 1) - width;
+      int offset = (bmp.Stride >> 2) - width;
 
       fixed(byte * fixedMask = &mask[0])
       {
@@ -164,8 +164,8 @@ namespace SGTM
         {
           byte * maskPtr = fixedMask;
           ushort * bmpPtr = fixedBmp;
-          ushort * outPtr = (ushort *)bmp.Scan0;
-          ushort * tmpPtr = (ushort *)tmp.Scan0;
+          uint * outPtr = (uint *)bmp.Scan0;
+          uint * tmpPtr = (uint *)tmp.Scan0;
 
           for (int j = 0; j < height; ++j)
           {
@@ -173,7 +173,7 @@ namespace SGTM
             {
               if (* bmpPtr != bitmapTransparentColor && *maskPtr != 0)
               {
-                *outPtr = *bmpPtr;
+                *outPtr = SubiektGTMobile.AppCode.BitmapProvider.From565(*bmpPtr);
               }
               else
               {

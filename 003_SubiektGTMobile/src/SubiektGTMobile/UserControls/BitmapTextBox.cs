@@ -413,7 +413,7 @@ namespace SGTM
             if (!valueWasSplit)
                 splitValue();
 
-            bufor = new Bitmap(this.Width, this.Height, System.Drawing.Imaging.PixelFormat.Format16bppRgb565);
+            bufor = new Bitmap(this.Width, this.Height, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
             gr = Graphics.FromImage(bufor);
             textBrush = new SolidBrush(this.ForeColor);
             textInActiveBrush = new SolidBrush(Color.LightGray);

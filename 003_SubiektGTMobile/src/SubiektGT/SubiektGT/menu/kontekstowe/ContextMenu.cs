@@ -237,7 +237,7 @@ namespace menuTest
                 this.separatorAttributes = new ImageAttributes();
                 this.separatorAttributes.SetColorKey(Color.FromArgb(0, 0xff, 0), Color.FromArgb(0, 0xff, 0));
             }
-            this.bufor = new Bitmap(base.Width, base.Height, PixelFormat.Format16bppRgb565);
+            this.bufor = new Bitmap(base.Width, base.Height, PixelFormat.Format32bppRgb);
             this.gr = Graphics.FromImage(this.bufor);
             this.textBrush = new SolidBrush(Color.Black);
             this.textFormat = new StringFormat();
