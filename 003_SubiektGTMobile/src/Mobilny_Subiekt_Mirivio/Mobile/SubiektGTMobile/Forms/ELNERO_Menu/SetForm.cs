@@ -17,6 +17,7 @@ namespace SubiektGTMobile
         private ColorButton btKompaktuj;
         private ColorButton cbWydruki;
         private ColorButton btbGrid;
+        private ColorButton btSync;
 
 		public SetForm()
         {
@@ -148,6 +149,7 @@ namespace SubiektGTMobile
             this.btKompaktuj = new SGTM.ColorButton();
             this.cbWydruki = new SGTM.ColorButton();
             this.btbGrid = new SGTM.ColorButton();
+            this.btSync = new SGTM.ColorButton();
             this.SuspendLayout();
             // 
             // btPowrot
@@ -160,7 +162,7 @@ namespace SubiektGTMobile
             this.btPass.BackColor = System.Drawing.Color.White;
             this.btPass.ButtonText = "Wprowadź nowe hasło";
             this.btPass.ButtonTextSecondLine = "";
-            this.btPass.Location = new System.Drawing.Point(0, 104);
+            this.btPass.Location = new System.Drawing.Point(0, 134);
             this.btPass.Name = "btPass";
             this.btPass.NotPressed = ((uint)(20u));
             this.btPass.Pressed = ((uint)(21u));
@@ -174,7 +176,7 @@ namespace SubiektGTMobile
             this.btConn.BackColor = System.Drawing.Color.White;
             this.btConn.ButtonText = "Zmień parametry połączenia";
             this.btConn.ButtonTextSecondLine = "";
-            this.btConn.Location = new System.Drawing.Point(0, 49);
+            this.btConn.Location = new System.Drawing.Point(0, 88);
             this.btConn.Name = "btConn";
             this.btConn.NotPressed = ((uint)(20u));
             this.btConn.Pressed = ((uint)(21u));
@@ -188,7 +190,7 @@ namespace SubiektGTMobile
             this.btKompaktuj.BackColor = System.Drawing.Color.White;
             this.btKompaktuj.ButtonText = "Kompaktuj bazę";
             this.btKompaktuj.ButtonTextSecondLine = "";
-            this.btKompaktuj.Location = new System.Drawing.Point(0, 159);
+            this.btKompaktuj.Location = new System.Drawing.Point(0, 180);
             this.btKompaktuj.Name = "btKompaktuj";
             this.btKompaktuj.NotPressed = ((uint)(20u));
             this.btKompaktuj.Pressed = ((uint)(21u));
@@ -202,7 +204,7 @@ namespace SubiektGTMobile
             this.cbWydruki.BackColor = System.Drawing.Color.White;
             this.cbWydruki.ButtonText = "Ustawienia wydruków";
             this.cbWydruki.ButtonTextSecondLine = "";
-            this.cbWydruki.Location = new System.Drawing.Point(0, 214);
+            this.cbWydruki.Location = new System.Drawing.Point(0, 226);
             this.cbWydruki.Name = "cbWydruki";
             this.cbWydruki.NotPressed = ((uint)(20u));
             this.cbWydruki.Pressed = ((uint)(21u));
@@ -216,7 +218,7 @@ namespace SubiektGTMobile
             this.btbGrid.BackColor = System.Drawing.Color.White;
             this.btbGrid.ButtonText = "Ustawienia list";
             this.btbGrid.ButtonTextSecondLine = "";
-            this.btbGrid.Location = new System.Drawing.Point(0, 269);
+            this.btbGrid.Location = new System.Drawing.Point(0, 272);
             this.btbGrid.Name = "btbGrid";
             this.btbGrid.NotPressed = ((uint)(20u));
             this.btbGrid.Pressed = ((uint)(21u));
@@ -225,12 +227,27 @@ namespace SubiektGTMobile
             this.btbGrid.TabIndex = 191;
             this.btbGrid.MouseDown += new System.Windows.Forms.MouseEventHandler(this.btbGrid_MouseDown);
             // 
+            // btSync
+            // 
+            this.btSync.BackColor = System.Drawing.Color.White;
+            this.btSync.ButtonText = "Synchronizacja";
+            this.btSync.ButtonTextSecondLine = "";
+            this.btSync.Location = new System.Drawing.Point(0, 42);
+            this.btSync.Name = "btSync";
+            this.btSync.NotPressed = ((uint)(20u));
+            this.btSync.Pressed = ((uint)(21u));
+
+            this.btSync.Size = new System.Drawing.Size(240, 44);
+            this.btSync.TabIndex = 192;
+            this.btSync.MouseDown += new System.Windows.Forms.MouseEventHandler(this.btSync_MouseDown);
+            // 
             // SetForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.BackColor = System.Drawing.Color.Lavender;
             this.ClientSize = new System.Drawing.Size(240, 320);
+            this.Controls.Add(this.btSync);
             this.Controls.Add(this.btbGrid);
             this.Controls.Add(this.cbWydruki);
             this.Controls.Add(this.btKompaktuj);
@@ -248,6 +265,7 @@ namespace SubiektGTMobile
             this.Controls.SetChildIndex(this.btKompaktuj, 0);
             this.Controls.SetChildIndex(this.cbWydruki, 0);
             this.Controls.SetChildIndex(this.btbGrid, 0);
+            this.Controls.SetChildIndex(this.btSync, 0);
             this.ResumeLayout(false);
 
         }
