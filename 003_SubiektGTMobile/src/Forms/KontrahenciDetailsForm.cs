@@ -785,13 +785,13 @@ namespace SGTM
                 s3 = null;
                 switch (telefon.Rodzaj)
                 {
-                    case 2:
+                    case (byte)RodzajTelefonu.DOMOWY:
                         s3 = "(domowy)";
                         break;
-                    case 3:
+                    case (byte)RodzajTelefonu.KOMÓRKOWY:
                         s3 = "(komórkowy)";
                         break;
-                    case 1:
+                    case (byte)RodzajTelefonu.SŁUŻBOWY:
                         s3 = "(służbowy)";
                         break;
                 }

@@ -55,7 +55,7 @@ namespace SGTM
             this.label13 = new System.Windows.Forms.Label();
             this.label5 = new System.Windows.Forms.Label();
             this.panelCeny = new System.Windows.Forms.Panel();
-            this.gridCeny = new SubiektGTMobile.Grid();
+            this.gridCeny = new SGTM.Grid();
             this.panel3 = new System.Windows.Forms.Panel();
             this.label9 = new System.Windows.Forms.Label();
             this.label21 = new System.Windows.Forms.Label();
@@ -64,7 +64,7 @@ namespace SGTM
             this.lbRabat = new System.Windows.Forms.Label();
             this.panelCechy_Wlasne = new System.Windows.Forms.Panel();
             this.lbUwagi = new System.Windows.Forms.TextBox();
-            this.gridCechy = new SubiektGTMobile.Grid();
+            this.gridCechy = new SGTM.Grid();
             this.panel1 = new System.Windows.Forms.Panel();
             this.label2 = new System.Windows.Forms.Label();
             this.label12 = new System.Windows.Forms.Label();
@@ -343,7 +343,7 @@ namespace SGTM
             this.gridCeny.RowHeight = 20;
             this.gridCeny.Size = new System.Drawing.Size(240, 170);
             this.gridCeny.TabIndex = 91;
-            this.gridCeny.Typ = SubiektGTMobile.GridType.Common;
+            this.gridCeny.Typ = SGTM.GridType.Common;
             this.gridCeny.UnderlineSelected = false;
             this.gridCeny.Visible1Fun = -1;
             this.gridCeny.Visible2Fun = -1;
@@ -431,7 +431,7 @@ namespace SGTM
             this.gridCechy.RowHeight = 20;
             this.gridCechy.Size = new System.Drawing.Size(240, 80);
             this.gridCechy.TabIndex = 93;
-            this.gridCechy.Typ = SubiektGTMobile.GridType.Common;
+            this.gridCechy.Typ = SGTM.GridType.Common;
             this.gridCechy.UnderlineSelected = false;
             this.gridCechy.Visible1Fun = -1;
             this.gridCechy.Visible2Fun = -1;

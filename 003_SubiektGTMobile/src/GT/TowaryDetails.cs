@@ -133,7 +133,7 @@ namespace SGTM
             }
             catch (Exception ex)
             {
-                Forms.tmgBox.ShowDialogMessageBox(this, ex.Message, SubiektGTMobile.tmgImage.Exclamation, "Ok", null);
+                Forms.tmgBox.ShowDialogMessageBox(this, ex.Message, 1u, "Ok", null);
             }
         }
 

@@ -283,7 +283,7 @@ namespace SubiektGTMobile.localDB
             if (tab.Rows.Count == 0)
                 throw new Exception("Brak danych towaru w trybie off-line");
             System.Data.DataRow tw = tab.Rows[0];
-            Obiekty.Towar o = new SubiektGTMobile.Obiekty.Towar();
+            Obiekty.Towar o = new Obiekty.Towar();
             o.id = (int)tw["tw_Id"];
             o.Symbol = Str(tw["tw_Symbol"]);
             o.Nazwa = Str(tw["tw_Nazwa"]);
@@ -307,7 +307,7 @@ namespace SubiektGTMobile.localDB
             foreach (System.Data.DataRow row in db.RunSqlQuery("select * from tw_Ceny where tw_IdObiektu=@tw_Id",
                 new System.Data.SqlServerCe.SqlCeParameter("@tw_Id", o.id)).Rows)
             {
-                Obiekty.Cena c = new SubiektGTMobile.Obiekty.Cena();
+                Obiekty.Cena c = new Obiekty.Cena();
                 c.brutto = (decimal)row["brutto"];
                 c.netto = (decimal)row["netto"];
                 o.Ceny.Add((int)row["poziomCeny"], c);

@@ -59,7 +59,7 @@ namespace SubiektGTMobile.AppCode
         /// </summary>
         public string SprawdzOstrzezeniaDok(Dokument dok, Kontrahent kh)
         {
-            if (dok.GetDokEnum() == DokumentEnum.subMMWydanie)
+            if (dok.GetDokEnum() == DokumentEnum.PA)
             {
                 return null;
             }
@@ -143,7 +143,7 @@ namespace SubiektGTMobile.AppCode
                 throw new DokumentException("Nie ustawiono żadnej pozycji.");
             }
 
-            if (dok.KontrahentId == -1 && dokEnum != DokumentEnum.subMMWydanie)
+            if (dok.KontrahentId == -1 && dokEnum != DokumentEnum.PA)
             {
                 throw new DokumentException("Nie wybrano kontrahenta.");
             }
@@ -155,17 +155,17 @@ namespace SubiektGTMobile.AppCode
 
             if (dok.PlatnoscKredytKwota > 0 && dok.DataWystawienia > dok.PlatnoscKredytTerminRealizacji)
             {
-                if (dokEnum == DokumentEnum.subFakturaSprzedaży || dokEnum == DokumentEnum.subDokumentSprzedaży || dokEnum == DokumentEnum.subFakturaWG)
+                if (dokEnum == DokumentEnum.FS || dokEnum == DokumentEnum.RS || dokEnum == DokumentEnum.PAi)
                 {
                     throw new DokumentException("Nie można zapisać dokumentu. Termin płatności kredytu nie może być wcześniejszy niż data wystawienia dokumentu.");
                 }
-                if (dokEnum == DokumentEnum.subZamówienieOdbiorcy)
+                if (dokEnum == DokumentEnum.ZK)
                 {
                     throw new DokumentException("Nie można zapisać dokumentu. Termin realizacji zamówienia nie może być wcześniejszy niż data wystawienia dokumentu.");
                 }
             }
 
-            if (dokEnum != DokumentEnum.subMMWydanie)
+            if (dokEnum != DokumentEnum.PA)
             {
                 Kontrahent kh = SGTM.AppCode.DataProvider.KhAPI.ViewKontrahentDetails(dok.KontrahentId);
                 bool ilosccorect = true;
@@ -201,11 +201,11 @@ namespace SubiektGTMobile.AppCode
                     throw new DokumentException(sb.ToString());
             }
 
-            if (((dokEnum == DokumentEnum.subFakturaSprzedaży ||
-                dokEnum == DokumentEnum.subDokumentSprzedaży ||
-                dokEnum == DokumentEnum.subMMWydanie ||
-                dokEnum == DokumentEnum.subFakturaWG) && dok.StatusDokumentu == 1) ||
-                dokEnum == DokumentEnum.subRezerwacjaTow
+            if (((dokEnum == DokumentEnum.FS ||
+                dokEnum == DokumentEnum.RS ||
+                dokEnum == DokumentEnum.PA ||
+                dokEnum == DokumentEnum.PAi) && dok.StatusDokumentu == 1) ||
+                dokEnum == DokumentEnum.WZ
                 )
             {
                 foreach (Pozycja poz in dok.Pozycje)

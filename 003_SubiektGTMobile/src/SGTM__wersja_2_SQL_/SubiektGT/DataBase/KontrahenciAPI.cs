@@ -80,10 +80,10 @@ namespace SubiektGTMobile.localDB
         public DataTable FindVIP()
         {
             StringBuilder sb = new StringBuilder("select kh_Symbol AS Symbol, adr_Nazwa AS Nazwa, kh_Id  AS Id, keep AS Moj from kh__Kontrahent where zablokowany=0 and keep=1 ");
-            if (KFindSettings.cechaSerwer > -1)
+            if (KontrahentFind_cechaSerwer > -1)
             {
                 sb.Append("AND kh_Id IN (SELECT ck_IdKhnt FROM kh_CechaKh WHERE ck_IdCecha=");
-                sb.Append(KFindSettings.cechaSerwer);
+                sb.Append(KontrahentFind_cechaSerwer);
                 sb.Append(") ");
             }
             return db.RunSqlQuery(sb.ToString());
@@ -170,13 +170,13 @@ namespace SubiektGTMobile.localDB
         public void AddKontrahent(Obiekty.Kontrahent kh, bool isSynchronized)
         {
             // tymczasowe rozwiązanie
-            if (KFindSettings.cechaSerwer > -1)
+            if (KontrahentFind_cechaSerwer > -1)
             {
                 if (kh.Cechy == null)
                     kh.Cechy = new ArrayList();
 
-                if (!kh.Cechy.Contains(KFindSettings.cechaSerwer))
-                    kh.Cechy.Add(KFindSettings.cechaSerwer);
+                if (!kh.Cechy.Contains(KontrahentFind_cechaSerwer))
+                    kh.Cechy.Add(KontrahentFind_cechaSerwer);
             }
 
 
@@ -361,10 +361,10 @@ namespace SubiektGTMobile.localDB
             }
 
             // tymczasowe rozwiązanie, aby nie połączyć wszystkich kontrahentów
-            if (KFindSettings.cechaSerwer > -1)
+            if (KontrahentFind_cechaSerwer > -1)
             {
                 sql.Append("AND kh_Id IN (SELECT ck_IdKhnt FROM kh_CechaKh WHERE ck_IdCecha=");
-                sql.Append(KFindSettings.cechaSerwer);
+                sql.Append(KontrahentFind_cechaSerwer);
                 sql.Append(") ");
             }
 
@@ -417,10 +417,10 @@ namespace SubiektGTMobile.localDB
             }
 
             // tymczasowe rozwiązanie, aby nie połączyć wszystkich kontrahentów
-            if (KFindSettings.cechaSerwer > -1)
+            if (KontrahentFind_cechaSerwer > -1)
             {
                 sql.Append("AND kh_Id IN (SELECT ck_IdKhnt FROM kh_CechaKh WHERE ck_IdCecha=");
-                sql.Append(KFindSettings.cechaSerwer);
+                sql.Append(KontrahentFind_cechaSerwer);
                 sql.Append(") ");
             }
 
@@ -478,10 +478,10 @@ namespace SubiektGTMobile.localDB
 
             // cechy
             StringBuilder tables = new StringBuilder("kh__Kontrahent");
-            if (KFindSettings.cechaSerwer > -1)
+            if (KontrahentFind_cechaSerwer > -1)
             {
                 condition.Append(" AND ck_IdCecha=");
-                condition.Append(KFindSettings.cechaSerwer);
+                condition.Append(KontrahentFind_cechaSerwer);
                 tables.Append(" JOIN kh_CechaKh ON kh__Kontrahent.kh_Id = kh_CechaKh.ck_IdKhnt");
             }
 

@@ -326,7 +326,7 @@ namespace SubiektGTMobile.localDB
             if (dokTyp >= 0)
             {
                 query.Append(" AND typDokumentu=" + dokTyp);
-                query.Append(dokTyp != Dokument.GetTyp(DokumentEnum.FS) ? " AND podtypDokumentu=" + dokPodtyp : " AND podtypDokumentu IN (0,2)");
+                query.Append(dokTyp != (int)TypDokumentuEnum.FS ? " AND podtypDokumentu=" + dokPodtyp : " AND podtypDokumentu IN (0,2)");
             }
 
             query.Append(tylkoMoje ? " AND moj=1" : "");

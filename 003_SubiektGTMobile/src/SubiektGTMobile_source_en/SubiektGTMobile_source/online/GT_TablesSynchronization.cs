@@ -33,7 +33,7 @@ namespace SubiektGTMobile.online
         {
             switch ((TableEnum)table)
             {
-                case TableEnum.InfoFirmie:
+                case TableEnum.DanePodmiotu:
                     db.RunSQLNonQuery("DELETE FROM pd__Dane");
                     DataRow firma = data.Rows[0];
 
@@ -77,7 +77,7 @@ namespace SubiektGTMobile.online
                         throw;
                     }
                     break;
-                case TableEnum.KhParametry:
+                case TableEnum.KontrahenciParametry:
                     db.RunSQLNonQuery("DELETE FROM kh_Parametry");
                     DataRow p = data.Rows[0];
                     
@@ -116,7 +116,7 @@ namespace SubiektGTMobile.online
 
                     break;
 
-                case TableEnum.dok_Promocja:
+                case TableEnum.Promocje:
                     db.RunSQLNonQuery("DELETE FROM dok_Promocja");
 
                     foreach (DataRow r in data.Rows)
@@ -138,7 +138,7 @@ namespace SubiektGTMobile.online
                     break;
 
                 //dla dok_PromocjaKontrahent
-                case TableEnum.dok_PromocjaKontrahent:
+                case TableEnum.PromocjeKontrahenci:
                     db.RunSQLNonQuery("DELETE FROM dok_PromocjaKontrahent");
 
                     foreach (DataRow r in data.Rows)
@@ -153,7 +153,7 @@ namespace SubiektGTMobile.online
 
 
                 //dla dok_PromocjaTowar
-                case TableEnum.dok_PromocjaTowar:
+                case TableEnum.PromocjeTowary:
                     db.RunSQLNonQuery("DELETE FROM dok_PromocjaTowar");
 
                     foreach (DataRow r in data.Rows)
@@ -168,7 +168,7 @@ namespace SubiektGTMobile.online
 
 
                 //dla pd__Uprawnienia
-                case TableEnum.pd__Uprawnienia:
+                case TableEnum.Uprawnienia:
                     db.BeginTransaction();
                     try
                     {
@@ -190,7 +190,7 @@ namespace SubiektGTMobile.online
 
 
                 //dla dok_Parametry
-                case TableEnum.dok_Parametry:
+                case TableEnum.ParametryDokumentow:
                     db.RunSQLNonQuery("delete from dok_Parametry");
 
                     foreach (DataRow r in data.Rows)
@@ -215,7 +215,7 @@ namespace SubiektGTMobile.online
 
 
                 //dla GrupaTW
-                case TableEnum.GrupaTw:
+                case TableEnum.TowaryGrupy:
                     db.RunSQLNonQuery("delete from sl_GrupaTw");
 
                     foreach (DataRow r in data.Rows)
@@ -228,7 +228,7 @@ namespace SubiektGTMobile.online
 
 
                 //dla NazwyWlasneTowarow
-                case TableEnum.NazwyWlasneTowarow:
+                case TableEnum.TowaryNazwyWlasne:
                     db.RunSQLNonQuery("delete from sl_TowarNazwyWlasne");
 
                     foreach (DataRow r in data.Rows)
@@ -256,7 +256,7 @@ namespace SubiektGTMobile.online
 
 
                 //dla sl_PoziomyCen
-                case TableEnum.sl_PoziomyCen:
+                case TableEnum.TowaryPoziomyCen:
                     db.RunSQLNonQuery("delete from sl_PoziomyCen");
 
                     foreach (DataRow r in data.Rows)
@@ -270,7 +270,7 @@ namespace SubiektGTMobile.online
 
 
                 //dla sl_StawkaVAT
-                case TableEnum.sl_StawkaVAT:
+                case TableEnum.StawkiVAT:
                     db.RunSQLNonQuery("delete from sl_StawkaVAT");
 
                     foreach (DataRow r in data.Rows)
@@ -285,7 +285,7 @@ namespace SubiektGTMobile.online
 
 
                 //dla sl_Rabat
-                case TableEnum.sl_Rabat:
+                case TableEnum.Rabaty:
                     db.RunSQLNonQuery("delete from sl_Rabat");
 
                     foreach (DataRow r in data.Rows)
@@ -300,7 +300,7 @@ namespace SubiektGTMobile.online
 
 
                 //dla sl_Wojewodztwo
-                case TableEnum.sl_Wojewodztwo:
+                case TableEnum.Wojewodztwa:
                     db.RunSQLNonQuery("delete from sl_Wojewodztwo");
 
                     foreach (DataRow r in data.Rows)
@@ -314,7 +314,7 @@ namespace SubiektGTMobile.online
 
 
                 //dla sl_CechaKh
-                case TableEnum.CechaKh:
+                case TableEnum.KontrahenciCechy:
                     db.RunSQLNonQuery("delete from sl_CechaKh");
 
                     foreach (DataRow r in data.Rows)
@@ -328,7 +328,7 @@ namespace SubiektGTMobile.online
 
 
                 //dla GrupaKh
-                case TableEnum.GrupaKh:
+                case TableEnum.KontrahenciGrupy:
                     db.RunSQLNonQuery("delete from sl_GrupaKh");
 
                     foreach (DataRow r in data.Rows)
@@ -342,7 +342,7 @@ namespace SubiektGTMobile.online
 
 
                 //dla RodzajKontaktu
-                case TableEnum.RodzajKontaktu:
+                case TableEnum.RodzajeKontaktow:
                     db.RunSQLNonQuery("delete from sl_RodzajKontaktu");
 
                     foreach (DataRow r in data.Rows)
@@ -356,7 +356,7 @@ namespace SubiektGTMobile.online
 
 
                 //dla sl_CechyTw
-                case TableEnum.CechyTw:
+                case TableEnum.TowaryCechy:
                     db.RunSQLNonQuery("delete from sl_CechyTw");
 
                     foreach (DataRow r in data.Rows)
