@@ -26,7 +26,7 @@ namespace SubiektGTMobile.online
         /// </summary>
         public DataTable GetMoreKontrahent(int porcja)
         {
-            DataTable list = gtConn.GetMoreKontrahent(porcja);
+            DataTable list = gtConn.GetMoreKontrahent(porcja, false);
             list.Columns.Add("moi", typeof(bool));
 
             foreach (DataRow dr in list.Rows)

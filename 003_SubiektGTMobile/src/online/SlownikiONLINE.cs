@@ -23,7 +23,7 @@ namespace SubiektGTMobile.online
 
             long x;
 //---------DostepneGrupyTw--------------------------------------
-            SlownikiEnum se = SlownikiEnum.DostepneGrupyTw;
+            SlownikiEnum se = SlownikiEnum.TowaryGrupy;
             x = gtConn.checkSlownikModtime(se);
             if (x > ((TableModtime)slowniki.SlownikiModtime[se]).getVal())
             {
@@ -31,7 +31,7 @@ namespace SubiektGTMobile.online
                 ((TableModtime)slowniki.SlownikiModtime[se]).setVal(x);
             }
 //---------TwNazwyWlasne------------------------------
-            se = SlownikiEnum.TwNazwyWlasne;
+            se = SlownikiEnum.TowaryNazwyWlasne;
             x = gtConn.checkSlownikModtime(se);
             if (x > ((TableModtime)slowniki.SlownikiModtime[se]).getVal())
             {
@@ -47,7 +47,7 @@ namespace SubiektGTMobile.online
                 ((TableModtime)slowniki.SlownikiModtime[se]).setVal(x);
             }
 // ---------PoziomyCen------------------------------
-            se = SlownikiEnum.PoziomyCen;
+            se = SlownikiEnum.TowaryPoziomyCen;
             x = gtConn.checkSlownikModtime(se);
             if (x > ((TableModtime)slowniki.SlownikiModtime[se]).getVal())
             {
@@ -55,7 +55,7 @@ namespace SubiektGTMobile.online
                 ((TableModtime)slowniki.SlownikiModtime[se]).setVal(x);
             }
 //---------PoziomyVAT-----------------------------------------
-            se = SlownikiEnum.PoziomyVAT;
+            se = SlownikiEnum.StawkiVAT;
             x = gtConn.checkSlownikModtime(se);
             if (x > ((TableModtime)slowniki.SlownikiModtime[se]).getVal())
             {
@@ -71,7 +71,7 @@ namespace SubiektGTMobile.online
                 ((TableModtime)slowniki.SlownikiModtime[se]).setVal(x);
             }
 //-------WojewodztwaSlownik
-            se = SlownikiEnum.WojewodztwaSlownik;
+            se = SlownikiEnum.Wojewodztwa;
             x = gtConn.checkSlownikModtime(se);
             if (x > ((TableModtime)slowniki.SlownikiModtime[se]).getVal())
             {
@@ -79,7 +79,7 @@ namespace SubiektGTMobile.online
                 ((TableModtime)slowniki.SlownikiModtime[se]).setVal(x);
             }
  //-------CechKh--------
-            se = SlownikiEnum.CechKh;
+            se = SlownikiEnum.KontrahenciCechy;
             x = gtConn.checkSlownikModtime(se);
             if (x > ((TableModtime)slowniki.SlownikiModtime[se]).getVal())
             {
@@ -87,7 +87,7 @@ namespace SubiektGTMobile.online
                 ((TableModtime)slowniki.SlownikiModtime[se]).setVal(x);
             }
 //------GrupaKh------- 
-            se = SlownikiEnum.GrupaKh;
+            se = SlownikiEnum.KontrahenciGrupy;
             x = gtConn.checkSlownikModtime(se);
             if (x > ((TableModtime)slowniki.SlownikiModtime[se]).getVal())
             {
@@ -95,7 +95,7 @@ namespace SubiektGTMobile.online
                 ((TableModtime)slowniki.SlownikiModtime[se]).setVal(x);
             }
  //-------RodzKontaktuKh------  
-            se = SlownikiEnum.RodzKontaktuKh;
+            se = SlownikiEnum.RodzajeKontaktow;
             x = gtConn.checkSlownikModtime(se);
             if (x > ((TableModtime)slowniki.SlownikiModtime[se]).getVal())
             {
@@ -104,7 +104,7 @@ namespace SubiektGTMobile.online
                 ((TableModtime)slowniki.SlownikiModtime[se]).setVal(x);
             }
 //--------CechyTw--------
-            se = SlownikiEnum.CechyTw;
+            se = SlownikiEnum.TowaryCechy;
             x = gtConn.checkSlownikModtime(se);
             if (x > ((TableModtime)slowniki.SlownikiModtime[se]).getVal())
             {
@@ -122,7 +122,7 @@ namespace SubiektGTMobile.online
             }
 
 // --------- Kredyty ------------------------------
-            se = SlownikiEnum.Kredyty;
+            se = SlownikiEnum.FormyPlatnosci;
             x = gtConn.checkSlownikModtime(se);
             if (x > ((TableModtime)slowniki.SlownikiModtime[se]).getVal())
             {

@@ -127,7 +127,7 @@ namespace SubiektGTMobile.localDB
         /// <param name="guid"></param>
         public void PotwierdzDok(string guid)
         {
-            db.RunSQLNonQuery("update dok__Dokument set statusOffline=@status where guid=@guid", new SqlCeParameter("@status", StatusDokumentuOffline.Zweryfikowany), new SqlCeParameter("@guid", guid));
+            db.RunSQLNonQuery("update dok__Dokument set statusOffline=@status where guid=@guid", new SqlCeParameter("@status", StatusDokumentuOffline.POTWIERDZONY), new SqlCeParameter("@guid", guid));
         }
 
 
@@ -309,7 +309,7 @@ namespace SubiektGTMobile.localDB
             );
             sb.Append((int)StatusDokumentuOffline.WYSŁANY);
             sb.Append(" OR statusOffline=");
-            sb.Append((int)StatusDokumentuOffline.Zweryfikowany);
+            sb.Append((int)StatusDokumentuOffline.POTWIERDZONY);
             sb.Append(")");
             sb.Append(naleznosci ? " AND pozostaloDoZaplatyKwota <> 0 " : "");
             sb.Append(" AND dok_DataWyst BETWEEN '");
@@ -645,7 +645,7 @@ new SqlCeParameter("@timestamp",f.Timestamp));
         /// <returns>Tablica haszujaca</returns>
         public Hashtable GetKwotyPozostale()
         {
-            DataTable dt = db.RunSqlQuery("select dok_Id,pozostaloDoZaplatyKwota from dok__Dokument where statusOffline=" + (int)StatusDokumentuOffline.Zweryfikowany);
+            DataTable dt = db.RunSqlQuery("select dok_Id,pozostaloDoZaplatyKwota from dok__Dokument where statusOffline=" + (int)StatusDokumentuOffline.POTWIERDZONY);
             Hashtable ht = new Hashtable();
             foreach (DataRow dr in dt.Rows)
             {
@@ -660,7 +660,7 @@ new SqlCeParameter("@timestamp",f.Timestamp));
         /// </summary>
         public Hashtable GetTimestamps()
         {
-            DataTable dt = db.RunSqlQuery("select dok_Id, timestamp from dok__Dokument where statusOffline=" + (int)StatusDokumentuOffline.Zweryfikowany);
+            DataTable dt = db.RunSqlQuery("select dok_Id, timestamp from dok__Dokument where statusOffline=" + (int)StatusDokumentuOffline.POTWIERDZONY);
             Hashtable ht = new Hashtable();
             foreach (DataRow dr in dt.Rows)
             {

@@ -44,7 +44,7 @@ namespace SubiektGTMobile.online
 
         public Hashtable Zapisz(KP d)
         {
-            Hashtable resdok =gtConn.WystawDokument(d);
+            Hashtable resdok =gtConn.WystawDokument(d).Rozliczenia;
             dapi.AddOrUpdateKP(d, StatusDokumentuOffline.WYSŁANY, resdok);
             try
             {
