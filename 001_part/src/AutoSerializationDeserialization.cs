@@ -117,7 +117,7 @@ namespace org.fg
 				case "System.Data.DataTable":
 				case "System.Collections.Hashtable":
 				case "System.Collections.ArrayList":
-					return deserializeMember(Type.GetType(typeName), d);
+					return deserializeMember(findType(typeName), d);
 				default:
 					return deserializeObject(findType(typeName), d);
 			}
