@@ -30,7 +30,7 @@ namespace SGTM
         }
 
         #region Uruchomienie i logowanie
-        private void MainMenu_Activated(object sender, EventArgs e)
+        private void MainMenu_Shown(object sender, EventArgs e)
         {
             if (uruchomiony)
                 return;
@@ -127,7 +127,7 @@ namespace SGTM
                 case 1:
                     return "Niepoprawne hasło.";
                 case 3:
-                    return "Nie można pracować w trybie off-line: nie zalogowano się jeszcze ani razu do serwera mobilnego Subiekta (on-line).\nSprawdź połączenie z serwerem i zaloguj się ponownie.";
+                    return "Nie zalogowano się jeszcze ani razu do serwera mobilnego Subiekta, więc praca off-line nie jest możliwa.\nSprawdź połączenie z serwerem.";
                 case 4:
                     return "Logowanie przerwane: nie zgodzono się na pracę z innym podmiotem niż ostatnio.";
                 case 5:
@@ -284,7 +284,7 @@ namespace SGTM
             this.Name = "MainMenu";
             this.Text = "mobilny Subiekt";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-            this.Activated += new System.EventHandler(this.MainMenu_Activated);
+            this.Shown += new System.EventHandler(this.MainMenu_Shown);
             this.Controls.SetChildIndex(this.panelTytul, 0);
             this.Controls.SetChildIndex(this.btPowrot, 0);
             this.ResumeLayout(false);

@@ -111,6 +111,7 @@ namespace SGTM
          this.Controls.Add(this.btPowrot);
          this.Controls.Add(this.panelTytul);
          this.Location = new System.Drawing.Point(0, 0);
+         this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
          this.MinimizeBox = false;
          this.Name = "MasterForm";
          this.Text = "MasterForm";
@@ -125,7 +126,7 @@ namespace SGTM
 
       private void ConnProvider_networkStatusChanged(bool connected)
       {
-          if (this.InvokeRequired)
+          if (this.InvokeRequired && this.IsHandleCreated)
               this.Invoke(netStatDel, new object[] { connected});
           else
               this.setNetStat(connected);
@@ -133,7 +134,7 @@ namespace SGTM
 
       private void MasterForm_connectivityChanged(ConnectionState state, String message)
       {
-          if (this.InvokeRequired)
+          if (this.InvokeRequired && this.IsHandleCreated)
               this.Invoke(onOffDelegate, new object[] { state, message});
           else
               this.setOnlineOffline(state, message);
