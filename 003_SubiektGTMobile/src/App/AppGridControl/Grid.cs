@@ -457,6 +457,7 @@ namespace SGTM
             if (tahPanel == null)
                 return;
 
+            this.Refresh(); // bufor jest wspólny dla wszystkich list: tło z tej listy
             tahPanel.SetPosition(X, Y);
             tahPanel.CopyBackground();
             tahPanel.SetAlfa(0);
