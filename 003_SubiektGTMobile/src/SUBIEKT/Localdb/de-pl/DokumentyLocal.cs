@@ -253,7 +253,7 @@ namespace SubiektGTMobile.localDB
         public System.Data.DataTable ShowBuforDokumenty()
         {
             return db.RunSqlQuery("select dok_Id AS Id, symbol AS NrPelny, dok_DataWyst AS DataWyst, nazwaPelnaKontrahenta AS Nazwa, platnoscRazem AS Wartosc, platnoscKredytKwota AS PozostaloDoZaplaty,platnoscKredytTerminRealizacji AS TerminPl, kontrahentId AS KhId, 1, typDokumentu, podtypDokumentu from dok__Dokument where statusOffline=@status ORDER BY dok_Id ASC",
-                    new System.Data.SqlServerCe.SqlCeParameter("@status", (int)StatusDokumentuOffline.NIE_ZAMKNIĘTY));        
+                    new System.Data.SqlServerCe.SqlCeParameter("@status", (object)(int)StatusDokumentuOffline.NIE_ZAMKNIĘTY));        
         }
         /// <summary>
         /// Zwraca liste KP w buforze (status = 0) do wyswietlenia w AppCode.cs
@@ -262,7 +262,7 @@ namespace SubiektGTMobile.localDB
         public System.Data.DataTable ShowBuforKP()
         {
             return db.RunSqlQuery("select dok_Nr AS Id, numerNaleznosci AS NrPelny, data AS DataWyst, nazwaPelnaKontrahenta AS Nazwa, wartoscPoczatkowaWaluta AS Wartosc, kontrahentId AS KhId  from dok__KP where statusOffline=@status ORDER BY dok_Nr ASC",
-                    new System.Data.SqlServerCe.SqlCeParameter("@status", (int)StatusDokumentuOffline.NIE_ZAMKNIĘTY));
+                    new System.Data.SqlServerCe.SqlCeParameter("@status", (object)(int)StatusDokumentuOffline.NIE_ZAMKNIĘTY));
         }
 
         /// <summary>
@@ -273,7 +273,7 @@ namespace SubiektGTMobile.localDB
         public bool IsKPinBuforForDocument(int dokId)
         {
             return !((int)db.RunSqlQueryScalar("select count(*) from dok__KP where IdNaleznosci=@id and statusOffline=@status",
-                new System.Data.SqlServerCe.SqlCeParameter("@status", (int)StatusDokumentuOffline.NIE_ZAMKNIĘTY),
+                new System.Data.SqlServerCe.SqlCeParameter("@status", (object)(int)StatusDokumentuOffline.NIE_ZAMKNIĘTY),
                 new System.Data.SqlServerCe.SqlCeParameter("@id", dokId)) == 0);
         }
 
@@ -285,7 +285,7 @@ namespace SubiektGTMobile.localDB
         public bool AllSynchronized()
         {
             System.Data.DataTable dt = db.RunSqlQuery("select count(dok_Id) from dok__Dokument where statusOffline=@B or statusOffline=@C", 
-                new System.Data.SqlServerCe.SqlCeParameter("@B", (int)StatusDokumentuOffline.NIE_ZAMKNIĘTY), 
+                new System.Data.SqlServerCe.SqlCeParameter("@B", (object)(int)StatusDokumentuOffline.NIE_ZAMKNIĘTY), 
                 new System.Data.SqlServerCe.SqlCeParameter("@C", (int)StatusDokumentuOffline.WYSŁANY));
             System.Data.DataTable dt2 = db.RunSqlQuery("select count(dok_Nr) from dok__KP");
             if (dt == null || dt2 == null)
@@ -300,8 +300,8 @@ namespace SubiektGTMobile.localDB
         /// <returns>sprawdza czy sa dok lub kp w buforze</returns>
         public bool BuforEmpty()
         {
-            System.Data.DataTable dt = db.RunSqlQuery("select count(dok_Id) from dok__Dokument where statusOffline=@A", new System.Data.SqlServerCe.SqlCeParameter("@A", (int)StatusDokumentuOffline.NIE_ZAMKNIĘTY));
-            System.Data.DataTable dt2 = db.RunSqlQuery("select count(dok_Nr) from dok__KP where statusOffline=@A", new System.Data.SqlServerCe.SqlCeParameter("@A", (int)StatusDokumentuOffline.NIE_ZAMKNIĘTY));
+            System.Data.DataTable dt = db.RunSqlQuery("select count(dok_Id) from dok__Dokument where statusOffline=@A", new System.Data.SqlServerCe.SqlCeParameter("@A", (object)(int)StatusDokumentuOffline.NIE_ZAMKNIĘTY));
+            System.Data.DataTable dt2 = db.RunSqlQuery("select count(dok_Nr) from dok__KP where statusOffline=@A", new System.Data.SqlServerCe.SqlCeParameter("@A", (object)(int)StatusDokumentuOffline.NIE_ZAMKNIĘTY));
             return ((int)dt.Rows[0][0] + (int)dt2.Rows[0][0] == 0);
         }
 
