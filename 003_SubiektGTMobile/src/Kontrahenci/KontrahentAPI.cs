@@ -350,6 +350,7 @@ namespace SubiektGTMobile.AppCode
                     UpdateKontrahentPrivate((Obiekty.Kontrahent)p[0]); return null;
 
                 case SubiektGTMobile.AppCode.Functions.UpdateKontrahentFromLocal:
+                    kapi.UpdateKontrahent((Obiekty.Kontrahent)p[0], false); // najpierw zmiany do bazy lokalnej, wysyłana jest jej kopia
                     UpdateKontrahentFromLocalToGT(((Obiekty.Kontrahent)p[0]).id); return 0;
                 
 
