@@ -428,6 +428,9 @@ namespace SGTM
 
 			dialogResultNotSet = true;
 			dialogResult = DialogResult.None;
+			// Mono releases the mouse capture only after the Click handler returns; the button that opened this box would keep every click
+			foreach (Control c in parent.Controls)
+				c.Capture = false;
 
 			this.Invalidate();
 
