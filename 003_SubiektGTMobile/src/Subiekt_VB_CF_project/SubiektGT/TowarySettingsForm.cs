@@ -413,6 +413,7 @@ namespace SGTM
 
                     btbHistoria.Value = Settings.Historia_Tw.ToString();                    
                     lbWyczyszczona.Visible = false;
+                    clearHistory = false;
 
                     break;
                 case Mode.Szukanie:
