@@ -217,11 +217,11 @@ namespace SubiektGTMobile
         {
             Font tempFont = this.lbPierwszy.Font;
             this.lbPierwszy.Font = new Font(this.lbPierwszy.Font.Name, float.Parse(bitmapIGORadioButton1.CurrentItem), FontStyle.Regular);
-            tempFont.Dispose();
+            if (tempFont != this.Font) tempFont.Dispose(); // pierwszy raz to czcionka formularza (pod Mono wspólna), nie wolno jej zwolnić
 
             tempFont = this.lbDrugi.Font;
             this.lbDrugi.Font = new Font(this.lbPierwszy.Font.Name, float.Parse(bitmapIGORadioButton2.CurrentItem), FontStyle.Regular);
-            tempFont.Dispose();
+            if (tempFont != this.Font) tempFont.Dispose();
         }
 
         private void btPowrot_MouseDown(object sender, MouseEventArgs e)

@@ -242,7 +242,8 @@ namespace SGTM.AppCode
                 LocalDatabase.Dokumenty.UsunNaglowki();
                 if (Settings.Synchronizacja_PobieranieNaglowkowDokumentow_Wlacz)
                 {
-                    Forms.tmgBox.ShowMessageBox(callingForm, "Trwa pobieranie należności...", true, "Przerwij");
+                    if (!noGUI)
+                        Forms.tmgBox.ShowMessageBox(callingForm, "Trwa pobieranie należności...", true, "Przerwij");
                     DataTable dokIds = LocalDatabase.Dokumenty.GetMojeDokIds();
                     DataTable khIds = null;
                     switch (Settings.Synchronizacja_PobieranieNaglowkowDokumentow_KontrahenciMode)
@@ -262,7 +263,8 @@ namespace SGTM.AppCode
                                 khIds, false, Settings.Synchronizacja_PobieranieNaglowkowDokumentow_KontrahenciMode == 0, 50);
                     for (int odczytane = 0; odczytane < dostepne; odczytane++)
                     {
-                        Forms.tmgBox.ShowMessageBox(callingForm, "Trwa pobieranie należności...\n\n" + ((odczytane * 100) / dostepne) + " %", true, "Przerwij");
+                        if (!noGUI)
+                            Forms.tmgBox.ShowMessageBox(callingForm, "Trwa pobieranie należności...\n\n" + ((odczytane * 100) / dostepne) + " %", true, "Przerwij");
                         Stopped(false);
                         DataTable dostepneNaglowki = gtC.GetMoreDokument(odczytane);
                         LocalDatabase.Dokumenty.ZapiszNaglowki(dostepneNaglowki);
