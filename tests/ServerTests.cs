@@ -16,6 +16,9 @@ public class SerwerFixture : IDisposable
 	TcpListener nasluch;
 	string plik;
 
+	/// <summary>The stand-in's data file, which a test may edit as the office would and load again (RemoteObject.Wczytaj).</summary>
+	public string Plik { get { return plik; } }
+
 	public SerwerFixture()
 	{
 		string katalog = Path.GetDirectoryName(new Uri(typeof(SerwerFixture).Assembly.CodeBase).LocalPath);
