@@ -398,6 +398,8 @@ namespace SGTM
 			this.btbEmail.Value = k.Email;
 			this.btbWWW.Value = k.WWW;
 			this.btbKontakt.Value = LocalDatabase.Slowniki.RodzajKontaktu_getName(k.RodzajKontaktu);
+			this.btbPracImie.Value = k.PodstawowyPracownikImie;
+			this.btbPracNAzw.Value = k.PodstawowyPracownikNazwisko;
 
 			this.btbTel1.FieldName="Telefon/Faks:";
 			this.btbTel2.FieldName="Telefon/Faks:";
