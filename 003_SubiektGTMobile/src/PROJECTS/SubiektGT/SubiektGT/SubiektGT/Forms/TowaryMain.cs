@@ -616,6 +616,7 @@ namespace SGTM
 				TowaryDetails towDetails = Forms.GetTowaryDetailsForm();
 				towDetails.Owner = this;
 				towDetails.ShowDialog(towar, false);
+				grid.Focus();
 			}
 		}
 	}
