@@ -924,7 +924,7 @@ namespace SGTM
             }
             if (this.liczbaStron > 0)
             {
-                this.SetTitle((multiselection ? "Wybierz kontrahentów:" : "Kontrahenci"), newTitle + " (" + (page + this.nrPorcji * AppCode.Globals.liczbaStronWPorcji) + "/" + this.liczbaStron + ")");
+                this.SetTitle((multiselection ? "Wybierz kontrahentów:" : "Kontrahenci"), newTitle + " (" + (page + (visibleGridNr == 0 ? this.nrPorcji : 0) * AppCode.Globals.liczbaStronWPorcji) + "/" + this.liczbaStron + ")");
             }
             else
             {
