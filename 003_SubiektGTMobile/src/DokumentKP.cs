@@ -88,7 +88,7 @@ namespace SGTM
 				lbCo.Text = dokSymbol + ":";
 			}
 			
-			lbKwota.Text = btbKwota.Value;
+			lbKwota.Text = string.Format(AppCode.Globals.ci, "{0,0:N2}", dokSymbol == null ? razemDlug : kwotaPoz); // Value pola jest pusta, dopóki pole nie zostało narysowane
 
 			kp = new KP();
 			kp.Data = DateTime.Today;
