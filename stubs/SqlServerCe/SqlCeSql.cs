@@ -3,7 +3,9 @@
 // SqlCeSql: where SQLite differs from SQL Server Compact in what the program's SQL needs.
 //  - The text is rewritten: INFORMATION_SCHEMA.TABLES is read from sqlite_master; a column
 //    "INT IDENTITY (s,i)" becomes SQLite's autoincrement key; text columns get the Polish
-//    case-insensitive collation.
+//    case-insensitive collation. A date literal 'yyyy-MM-dd' becomes 'yyyy-MM-dd 00:00:00', the text
+//    a datetime is stored as, so that it compares with datetime columns as SQL Server Compact's
+//    conversion to datetime does (BETWEEN '2025-03-01' AND '2025-03-05' takes in 2025-03-05 00:00).
 //  - Result columns get the types SQL Server Compact gives: by declared type (int Int32, bigint
 //    Int64, money Decimal, bit Boolean, datetime DateTime, nvarchar/ntext String), COUNT(...) Int32,
 //    SUM/MIN/MAX/AVG(column) the column's type, other expressions by their values.
@@ -24,6 +26,7 @@ namespace System.Data.SqlServerCe
         static readonly Regex ddl = new Regex(@"^\s*(CREATE\s+TABLE|ALTER\s+TABLE)\b", I);
         static readonly Regex identity = new Regex(@"\bINT(EGER)?\s+IDENTITY\s*\(\s*\d+\s*,\s*\d+\s*\)(\s+PRIMARY\s+KEY)?", I);
         static readonly Regex textType = new Regex(@"\b(nvarchar|nchar)\s*\(\s*\d+\s*\)|\bntext\b", I);
+        static readonly Regex dateLiteral = new Regex(@"'(\d{4}-\d{2}-\d{2})'", I);
         static readonly Regex aggregate = new Regex(@"^\s*(count|sum|min|max|avg)\s*\(\s*(distinct\s+)?([\w\.\[\]\*]+)\s*\)", I);
 
         internal static string Translate(string sql)
@@ -31,6 +34,7 @@ namespace System.Data.SqlServerCe
             string s = informationSchemaTables.Replace(sql,
                 "(SELECT name COLLATE NOCASE AS TABLE_NAME, 'TABLE' AS TABLE_TYPE FROM sqlite_master WHERE type = 'table'" +
                 " AND substr(name, 1, 7) <> 'sqlite_' AND name <> '" + SqlCeFile.PasswordTable + "')");
+            s = dateLiteral.Replace(s, "'$1 00:00:00'");
             if (ddl.IsMatch(s))
             {
                 s = identity.Replace(s, "INTEGER PRIMARY KEY AUTOINCREMENT");
