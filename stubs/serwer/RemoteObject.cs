@@ -425,11 +425,16 @@ namespace serwer.test
 				d.Dok_Id = NoweId("Dokument", "Dok_Id");
 				d.Symbol = skrot + " " + nr + "/" + d.DataWystawienia.Year;
 				d.Timestamp = Znacznik();
+				// wartość brutto: cena po rabacie w groszach razy ilość; od cen netto brutto liczone od sumy netto w każdej stawce VAT
 				decimal wartosc = 0;
+				Dictionary<decimal, decimal> nettoWStawce = new Dictionary<decimal, decimal>();
 				foreach (Pozycja p in d.Pozycje)
 				{
-					decimal cena = d.LiczonyOdCenNetto ? p.CenaNettoPrzedRabatem * (100 + p.VatProcent) / 100 : p.CenaBruttoPrzedRabatem;
-					wartosc += Math.Round(p.Ilosc * cena * (100 - p.Rabat) / 100, 2);
+					decimal cena = Grosze((d.LiczonyOdCenNetto ? p.CenaNettoPrzedRabatem : p.CenaBruttoPrzedRabatem) * (100 - p.Rabat) / 100);
+					if (d.LiczonyOdCenNetto)
+						nettoWStawce[p.VatProcent] = (nettoWStawce.ContainsKey(p.VatProcent) ? nettoWStawce[p.VatProcent] : 0) + Grosze(p.Ilosc * cena);
+					else
+						wartosc += Grosze(p.Ilosc * cena);
 					DataRow tw = Wiersze("Towar", "id", p.TowarId).FirstOrDefault();
 					if (tw != null && (d.StatusDokumentu == 1 || d.StatusDokumentu == 7))
 					{
@@ -438,6 +443,8 @@ namespace serwer.test
 						Ustaw(tw, "UpdateTimeStampStan", Znacznik());
 					}
 				}
+				foreach (KeyValuePair<decimal, decimal> n in nettoWStawce)
+					wartosc += Grosze(n.Value * (100 + n.Key) / 100);
 				// należność powstaje z części kredytowej faktury, rachunku i paragonu
 				d.PozostaloDoZaplaty = d.TypDokumentu == 2 || d.TypDokumentu == 4 || d.TypDokumentu == 21 ? d.PlatnoscKredytKwota : 0;
 				r = T("Dokument").NewRow();
@@ -460,6 +467,11 @@ namespace serwer.test
 				Zapisz();
 			}
 			return new ArrayList { S(r, "Symbol"), S(r, "Dok_Id"), S(r, "Timestamp") };
+		}
+
+		static decimal Grosze(decimal d)
+		{
+			return Math.Round(d, 2, MidpointRounding.AwayFromZero);
 		}
 
 		// wystawia KP: rozlicza wskazany dokument albo (IdNaleznosci = -1) najstarsze należności kontrahenta
