@@ -1001,6 +1001,7 @@ namespace SGTM
 
         private void showPozycja()
         {
+            Focus(); // czytnik kodów pisze do okna z fokusem, a pod Mono fokus zostaje w zamkniętym oknie wyboru (TowaryMain, KontrahenciMain)
             if (widocznaPozycja >= 0)
             {
                 Obiekty.DokumentEnum dokEnum = dok.GetDokEnum();
