@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Xml;
 using SGTM.AppCode;
@@ -21,6 +22,7 @@ public abstract class ZalogowanyProgram : IClassFixture<SerwerFixture>, IDisposa
 	{
 		this.serwer = serwer;
 		int port = UserInfo.Port;
+		RuntimeHelpers.RunClassConstructor(typeof(Settings).TypeHandle); // its defaults come from the program's folder
 		Directory.CreateDirectory(dir);
 		sciezka.SetValue(null, dir);
 		TempData.Blocked = false;
@@ -35,6 +37,7 @@ public abstract class ZalogowanyProgram : IClassFixture<SerwerFixture>, IDisposa
 		DataProvider.ConnProvider.Disconnect();
 		DataProvider.Close();
 		LocalDatabase.Kontrahenci = null;
+		TempData.CanLogIn = false; // as at the program's start: a later connection watch only connects
 		sciezka.SetValue(null, programu);
 		Directory.Delete(dir, true);
 	}
