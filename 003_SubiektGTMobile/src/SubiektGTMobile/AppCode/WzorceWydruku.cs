@@ -130,7 +130,7 @@ namespace SubiektGTMobile.AppCode
                 foreach (Pozycja poz in dok.Pozycje)
                 {
 
-                    if (poz.TwRodzaj != (int)Towar.RodzajeEnum.Usługa)
+                    if (poz.TwRodzaj != (int)Towar.RodzajeEnum.Opakowanie)
                     {
                         listaBezOpakowanWPosortowana.Add(poz);
                     }
@@ -443,7 +443,7 @@ namespace SubiektGTMobile.AppCode
                     foreach (Pozycja poz in dok.Pozycje)
                     {
 
-                        if (poz.TwRodzaj == (int)Towar.RodzajeEnum.Usługa)
+                        if (poz.TwRodzaj == (int)Towar.RodzajeEnum.Opakowanie)
                         {
                             listaZOpakowaniami.Add(poz);
                         }
@@ -615,7 +615,7 @@ namespace SubiektGTMobile.AppCode
                 foreach (Pozycja poz in dok.Pozycje)
                 {
 
-                    if (poz.TwRodzaj != (int)Towar.RodzajeEnum.Usługa)
+                    if (poz.TwRodzaj != (int)Towar.RodzajeEnum.Opakowanie)
                     {
                         listaBezOpakowanWPosortowana.Add(poz);
                     }
@@ -895,7 +895,7 @@ namespace SubiektGTMobile.AppCode
                 foreach (Pozycja poz in dok.Pozycje)
                 {
 
-                    if (poz.TwRodzaj != (int)Towar.RodzajeEnum.Usługa)
+                    if (poz.TwRodzaj != (int)Towar.RodzajeEnum.Opakowanie)
                     {
                         listaBezOpakowanWPosortowana.Add(poz);
                     }
@@ -1174,7 +1174,7 @@ namespace SubiektGTMobile.AppCode
                     foreach (Pozycja poz in dok.Pozycje)
                     {
 
-                        if (poz.TwRodzaj == (int)Towar.RodzajeEnum.Usługa)
+                        if (poz.TwRodzaj == (int)Towar.RodzajeEnum.Opakowanie)
                         {
                             listaZOpakowaniami.Add(poz);
                         }
@@ -1299,7 +1299,7 @@ namespace SubiektGTMobile.AppCode
                 foreach (Pozycja poz in dok.Pozycje)
                 {
 
-                    if (poz.TwRodzaj != (int)Towar.RodzajeEnum.Usługa)
+                    if (poz.TwRodzaj != (int)Towar.RodzajeEnum.Opakowanie)
                     {
                         listaBezOpakowanWPosortowana.Add(poz);
                     }
@@ -1576,7 +1576,7 @@ namespace SubiektGTMobile.AppCode
                     foreach (Pozycja poz in dok.Pozycje)
                     {
 
-                        if (poz.TwRodzaj == (int)Towar.RodzajeEnum.Usługa)
+                        if (poz.TwRodzaj == (int)Towar.RodzajeEnum.Opakowanie)
                         {
                             listaZOpakowaniami.Add(poz);
                         }
