@@ -535,7 +535,7 @@ namespace serwer.test
 		static string TekstKP(DataRow r)
 		{
 			return string.Format(CI, "Kasa przyjmie {0}\nData: {1:yyyy-MM-dd}\nWpłacił: {2}\nKwota: {3:0.00}\nTytułem: {4}\nRozliczenie: {5}\n",
-				S(r, "NumerPelny"), Data(r, "Data"), S(r, "Wplacil") ?? S(r, "NazwaPelnaKontrahenta"), D(r, "WartoscPoczatkowaWaluta"), S(r, "Tytulem"), S(r, "NumerNaleznosci"));
+				S(r, "NumerPelny"), Data(r, "Data"), string.IsNullOrEmpty(S(r, "Wplacil")) ? S(r, "NazwaPelnaKontrahenta") : S(r, "Wplacil"), D(r, "WartoscPoczatkowaWaluta"), S(r, "Tytulem"), S(r, "NumerNaleznosci"));
 		}
 
 		// obiekty z wierszy danych i z powrotem
