@@ -300,6 +300,7 @@ namespace SGTM
           this.netStatDel = this.setNetStat;
 
           this.Activated += this.MasterForm_Activated;
+          this.VisibleChanged += this.MasterForm_Activated; // bez menedżera okien (Xvfb) Mono nie zgłasza Activated
 
           ConnProvider.connectivityChanged += this.MasterForm_connectivityChanged;
           ConnProvider.networkStatusChanged += this.ConnProvider_networkStatusChanged;
