@@ -20,6 +20,7 @@ namespace serwer.test
 		static readonly CultureInfo CI = CultureInfo.InvariantCulture;
 		static DataSet dane;
 		static string plik;
+		static DateTime wczytany; // czas zmiany pliku przy ostatnim wczytaniu albo zapisie
 		static long ostatniZnacznik;
 		static Hashtable sesje = new Hashtable(); // czas logowania (Tics) -> wiersz użytkownika
 
@@ -37,11 +38,13 @@ namespace serwer.test
 			plik = sciezka;
 			dane = new DataSet();
 			dane.ReadXml(sciezka);
+			wczytany = File.GetLastWriteTimeUtc(sciezka);
 		}
 
 		static void Zapisz()
 		{
 			dane.WriteXml(plik);
+			wczytany = File.GetLastWriteTimeUtc(plik);
 		}
 
 		/// <summary>Wykonuje jedno wywołanie; zwraca Response, Error, APPVersion albo LoginResponse.</summary>
@@ -51,6 +54,9 @@ namespace serwer.test
 			{
 				try
 				{
+					// dane zmienione w biurze (np. nowe hasło użytkownika) obowiązują od następnego wywołania
+					if (File.GetLastWriteTimeUtc(plik) != wczytany)
+						Wczytaj(plik);
 					if (metoda == "ProduktVersion")
 					{
 						APPVersion v = new APPVersion();
