@@ -56,10 +56,10 @@ namespace SubiektGTMobile
             btbPortDrukarki.Value = LocalDatabase.Slowniki.PortyDrukarki_getName(Settings.Wydruki_portDrukarki);
             rbFormat.CurrentItem = (Settings.Wydruki_formatPlikow == 1) ? "Zawsze TXT" : "TXT lub PDF";
             this.tmpPathPdf = Settings.Wydruki_aplikacjaPDF;
-            btbPDFAplikacja.Value = Settings.Wydruki_aplikacjaPDF.Substring(Settings.Wydruki_aplikacjaPDF.LastIndexOf(@"\") + 1);
+            btbPDFAplikacja.Value = System.IO.Path.GetFileName(Settings.Wydruki_aplikacjaPDF);
             btbPDFLiniaKomend.Value = Settings.Wydruki_paramPDF;
             this.tmpPathTxt = Settings.Wydruki_aplikacjaTXT;
-            btbTekstoweAplikacja.Value = Settings.Wydruki_aplikacjaTXT.Substring(Settings.Wydruki_aplikacjaTXT.LastIndexOf(@"\") + 1);
+            btbTekstoweAplikacja.Value = System.IO.Path.GetFileName(Settings.Wydruki_aplikacjaTXT);
             btbTekstoweLiniaKomend.Value = Settings.Wydruki_paramTXT;
             rbCzcionka.CurrentItem = Settings.Wydruki_czcionka.ToString();
             
@@ -215,9 +215,7 @@ namespace SubiektGTMobile
                 if (ofd.DialogResult == DialogResult.OK)
                 {
                     tmpPathTxt = ofd.File;
-                    btbTekstoweAplikacja.Value = tmpPathTxt.Substring( 
-                        tmpPathTxt.LastIndexOf(@"\") + 1, 
-                        tmpPathTxt.Length - tmpPathTxt.LastIndexOf(@"\") - 1);
+                    btbTekstoweAplikacja.Value = System.IO.Path.GetFileName(tmpPathTxt);
                 }
             }
             else if (sender.Equals(btbPDFAplikacja))
@@ -228,9 +226,7 @@ namespace SubiektGTMobile
                 if (ofd.DialogResult == DialogResult.OK)
                 {
                     tmpPathPdf = ofd.File;
-                    btbPDFAplikacja.Value = tmpPathPdf.Substring(
-                        tmpPathPdf.LastIndexOf(@"\") + 1,
-                        tmpPathPdf.Length - tmpPathPdf.LastIndexOf(@"\") - 1);
+                    btbPDFAplikacja.Value = System.IO.Path.GetFileName(tmpPathPdf);
                 }
             }
         }
