@@ -68,7 +68,7 @@ namespace SubiektGTMobile
             }
             else
             {
-                btbDataDo.Text = null;
+                btbDataDo.Value = null;
             }
 
             rbSort.CurrentItemId = Settings.DokumentFind_sortujWg;
