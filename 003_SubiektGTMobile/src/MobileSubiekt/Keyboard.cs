@@ -70,7 +70,7 @@ namespace SGTM
             wartosc.Append(result.Length > maxLen ? result.Substring(0, maxLen) : result);
             pierwszyZnak = false;
 
-            duze = (type == KeyboardType.LETTERS || type == KeyboardType.BIG_LETTERS || type == KeyboardType.POLISH_LETTERS_B);
+            duze = (type == KeyboardType.BIG_LETTERS || type == KeyboardType.POLISH_LETTERS_B);
             polskie = (type == KeyboardType.POLISH_LETTERS_B || type == KeyboardType.POLISH_LETTERS_S);
             symbole = (type == KeyboardType.NUMBERS);
             UstawLitery();
