@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Data;
-using System.IO;
-using System.Threading;
 using System.Xml;
 using Obiekty;
 using SGTM.AppCode;
@@ -11,45 +9,13 @@ using SubiektGTMobile.localDB;
 using Xunit;
 
 // Goods: the list (search, portions, Ostatnie) and the card (prices, stock, barcode, a kit's components) through
-// TowarAPI as the program joins it: the connection watch, the server stand-in and a local database in a temporary folder.
-public class GoodsTests : IClassFixture<SerwerFixture>, IDisposable
+// DataProvider.TwAPI as the program joins it: the connection watch, the server stand-in and a local database in a temporary folder.
+public class GoodsTests : ZalogowanyProgram
 {
-	readonly SerwerFixture serwer;
-	readonly string dir = Path.Combine(Path.GetTempPath(), "sgtm-tw-" + Guid.NewGuid().ToString("N"));
-	readonly SubiektGTConnection gtC = new SubiektGTConnection();
-	readonly DataBase db;
-	readonly ConnProvider cp;
-	readonly TowarAPI tw;
+	TowarAPI tw { get { return DataProvider.TwAPI; } }
 
-	public GoodsTests(SerwerFixture serwer)
+	public GoodsTests(SerwerFixture serwer) : base(serwer)
 	{
-		this.serwer = serwer;
-		Directory.CreateDirectory(dir);
-		db = new DataBase(Path.Combine(dir, "SubiektGT.sdf"), "demo");
-		LocalDatabase.init(db);
-		cp = new ConnProvider(gtC);
-		for (int i = 0; i < 100 && cp.IsConnected != SGTM.AppCode.ConnectionState.CONNECTED; i++)
-			Thread.Sleep(100);
-		gtC.Loguj("demo");
-		tw = new TowarAPI(gtC, cp);
-	}
-
-	public void Dispose()
-	{
-		cp.Disconnect();
-		db.CloseDatabase();
-		LocalDatabase.Kontrahenci = null; // no database open any more (DataProvider.Close looks at it)
-		Directory.Delete(dir, true);
-	}
-
-	// what the office changes in its data (the stand-in reads its file again)
-	void Biuro(Action<XmlDocument> zmiana)
-	{
-		XmlDocument x = new XmlDocument();
-		x.Load(serwer.Plik);
-		zmiana(x);
-		x.Save(serwer.Plik);
-		global::serwer.test.RemoteObject.Wczytaj(serwer.Plik);
 	}
 
 	void ZmianaWBiurze(int twId, string atrybut, string wartosc)
@@ -91,7 +57,7 @@ public class GoodsTests : IClassFixture<SerwerFixture>, IDisposable
 		// a card seen online stays on the device; a good chosen into a document goes to Ostatnie
 		tw.ViewTowarDetails(1);
 		tw.UpdateTwAccessTimestamp(1);
-		cp.Disconnect();
+		DataProvider.ConnProvider.Disconnect();
 
 		Assert.Null(tw.FindTowar("mle", -1, -1, null, false));
 		Assert.Equal("MLEKO-1L", tw.FindTowarLocal("mle", -1, -1, null, false).Rows[0]["Symbol"]);
@@ -120,7 +86,7 @@ public class GoodsTests : IClassFixture<SerwerFixture>, IDisposable
 		ZmianaWBiurze(1, "UpdateTimeStamp", "638700000000000211");
 		Assert.Equal("Mleko UHT w butelce", tw.ViewTowarDetails("5900000000028").Opis);
 
-		cp.Disconnect();
+		DataProvider.ConnProvider.Disconnect();
 
 		Assert.Equal("CHLEB-500", tw.ViewKompletDetails(5).Rows[1]["Symbol"]);
 		Assert.Equal(95m, tw.ViewTowarDetails("5900000000028").IloscDostepna);
