@@ -5,4 +5,4 @@ cd "$(dirname "$0")/.."
 dotnet build tests/SubiektGTMobile.Tests.csproj -nologo -v q
 runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48" -name xunit.console.exe | head -n 1)
 cd tests/bin/Debug/net48
-xvfb-run -a -s "-screen 0 640x480x24" mono "$runner" SubiektGTMobile.Tests.dll "$@"
+timeout 1200 xvfb-run -a -s "-screen 0 640x480x24" mono "$runner" SubiektGTMobile.Tests.dll "$@"
