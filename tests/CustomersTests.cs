@@ -38,17 +38,7 @@ public class CustomersTests : ZalogowanyProgram
 	[Fact]
 	public void List_IsFoundOnlineInPortions_AndOfflineInTheLocalCopy()
 	{
-		Biuro(x =>
-		{
-			XmlNode nowak = x.SelectSingleNode("//Kontrahent[@id='2']");
-			for (int i = 0; i < 30; i++)
-			{
-				XmlElement kopia = (XmlElement)nowak.Clone();
-				kopia.SetAttribute("id", (300 + i).ToString());
-				kopia.SetAttribute("Symbol", "SKLEP" + i.ToString("00"));
-				nowak.ParentNode.InsertAfter(kopia, nowak);
-			}
-		});
+		Powiel("//Kontrahent[@id='2']", 300, "SKLEP");
 
 		ArrayList sklepy = kh.FindKontrahent("sklep", null, null, null, -1, -1);
 		DataTable druga = kh.GetMoreKontrahents(1, false);

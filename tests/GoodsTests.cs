@@ -27,17 +27,7 @@ public class GoodsTests : ZalogowanyProgram
 	public void GoodsList_IsFoundOnlineInPortions_AndOfflineInTheLocalCopy()
 	{
 		// thirty services more, without stock: the list comes in portions of 30
-		Biuro(x =>
-		{
-			XmlNode dostawa = x.SelectSingleNode("//Towar[@id='4']");
-			for (int i = 0; i < 30; i++)
-			{
-				XmlElement kopia = (XmlElement)dostawa.Clone();
-				kopia.SetAttribute("id", (200 + i).ToString());
-				kopia.SetAttribute("Symbol", "USL-" + i.ToString("00"));
-				dostawa.ParentNode.InsertAfter(kopia, dostawa);
-			}
-		});
+		Powiel("//Towar[@id='4']", 200, "USL-");
 
 		ArrayList wszystkie = tw.FindTowar(null, -1, -1, null, false);
 		DataTable druga = tw.GetMoreTowar(1);

@@ -60,6 +60,22 @@ public abstract class ZalogowanyProgram : IClassFixture<SerwerFixture>, IDisposa
 		global::serwer.test.RemoteObject.Wczytaj(serwer.Plik);
 	}
 
+	// thirty more records in the office like the one at xpath, with ids from pierwszeId and symbols symbol00..symbol29
+	protected void Powiel(string xpath, int pierwszeId, string symbol)
+	{
+		Biuro(x =>
+		{
+			XmlNode wzor = x.SelectSingleNode(xpath);
+			for (int i = 0; i < 30; i++)
+			{
+				XmlElement kopia = (XmlElement)wzor.Clone();
+				kopia.SetAttribute("id", (pierwszeId + i).ToString());
+				kopia.SetAttribute("Symbol", symbol + i.ToString("00"));
+				wzor.ParentNode.InsertAfter(kopia, wzor);
+			}
+		});
+	}
+
 	protected string WBiurze(string xpath)
 	{
 		XmlDocument x = new XmlDocument();
