@@ -438,6 +438,7 @@ namespace SubiektGTMobile
                         KPResult kpr = DataProvider.DokAPI.ZapiszKP(kp);
                         string khEmail = GetKhEmail((int)grid.SelectedDataRow[5]);
 
+                        Forms.tmgBox.HideMessageBox();
                         DrukujForm drForm = Forms.drukujForm;
                         drForm.Owner = this;
                         
@@ -447,6 +448,7 @@ namespace SubiektGTMobile
                     {
                         id = DataProvider.DokAPI.Zapisz((int)grid.SelectedRow[0], this);
                         string khEmail = GetKhEmail((int)grid.SelectedDataRow[7]);
+                        Forms.tmgBox.HideMessageBox();
                         DrukujForm drForm = Forms.drukujForm;
                         drForm.Owner = this;
                         drForm.ShowDialogDokument(id, khEmail, Dokument.GetDokEnum((int)grid.SelectedDataRow[9], (int)grid.SelectedDataRow[10]));
