@@ -175,6 +175,8 @@ namespace SGTM
                     SetForm set = Forms.setForm;
                     set.Owner = this;
                     set.ShowDialog();
+                    if (IsDisposed) // SetForm zamknął program z okna modalnego; pod Mono Application.Exit kończy wtedy tylko pętlę tego okna
+                        Environment.Exit(0);
                 }
                 else if (sender == btZakoncz || sender == btPowrot)
                 {
