@@ -224,6 +224,7 @@ namespace SGTM
                 btbKh.Value = "(Nie dotyczy)";
 
             btbStrona.FieldName = dokEnum == Obiekty.DokumentEnum.PZ ? "Wystawił" : "Odebrał";
+            btbStrona.Value = dok.FSRSZKWZOdebralPZWystawil;
             btbData.Visible = (dokEnum == Obiekty.DokumentEnum.PZ || dokEnum == Obiekty.DokumentEnum.WZ || dokEnum == Obiekty.DokumentEnum.ZK) ? false : true;
 
             btbMsc.Value = dok.MiejsceWystawienia;
