@@ -448,10 +448,13 @@ namespace SGTM
 				bufor.Dispose();
 			bufor = null;
 
+			bool fokus = this.ContainsFocus;
 			Form f = (Form)this.Parent;
 			this.Parent = null;
 			if (f != null)
 				f.Invalidate();
+			if (f != null && fokus)
+				f.Focus(); // przycisk komunikatu miał fokus: czytnik kodów pisze do okna z fokusem
 		}
 
         public void HideMessageBox()
