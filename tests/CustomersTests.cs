@@ -105,6 +105,13 @@ public class CustomersTests : ZalogowanyProgram
 		Assert.Equal(0, DataProvider.KhAPI.GetNiezsynchronizowani().Rows.Count);
 		Assert.Equal("Piekarnia Zając", WBiurze("//Kontrahent[@id='" + noweId + "']/@Nazwa"));
 		Assert.Equal("526-999-00-11", WBiurze("//Kontrahent[@id='2']/@NIP"));
+		// its phone moved to the office id with it, and the next customer added off-line under the freed id has none
+		Assert.Equal("600 111 222", ((Telefon)LocalDatabase.Kontrahenci.ViewKontrahentDetails(noweId).Telefony[0]).Numer);
+		BezSieci();
+		Kontrahent bezTelefonu = Nowy("LIS", "Kwiaciarnia Lis");
+		bezTelefonu.Telefony = null;
+		Assert.Equal(id, kh.AddKontrahent(bezTelefonu));
+		Assert.Empty(LocalDatabase.Kontrahenci.ViewKontrahentDetails(id).Telefony);
 	}
 
 	[Fact]

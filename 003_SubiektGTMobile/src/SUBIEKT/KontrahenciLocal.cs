@@ -129,6 +129,10 @@ namespace SubiektGTMobile.localDB
                 "update kh_CechaKh set ck_IdKhnt=@newId where ck_IdKhnt=@oldId",
                 new SqlCeParameter("@newId", newId),
                 new SqlCeParameter("@oldId", oldId));
+            db.RunSQLNonQuery(
+                "update tel__Ewid set tel_IdObiektu=@newId where tel_IdObiektu=@oldId",
+                new SqlCeParameter("@newId", newId),
+                new SqlCeParameter("@oldId", oldId));
         }
 
         public bool IsSymbol(string symbol)
