@@ -68,6 +68,7 @@ namespace SGTM
                     panelHistoria.BringToFront();
                     btbHistoria.Value = Settings.Historia_Kh.ToString();
                     lbWyczyszczona.Visible = false;
+                    clearHistory = false;
                     btOK.ButtonText = "OK";
                     break;
                     
