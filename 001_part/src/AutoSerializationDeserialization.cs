@@ -86,6 +86,8 @@ namespace org.fg
 					serializeMember(o, t, s);
 					break;
 				default:
+					if (t.Namespace != null && t.Namespace.StartsWith("System"))
+						throw new ApplicationException("Nieobslugiwany typ - serializeValue(AutoSerializationDeserialization.cs): "+t.FullName);
 					s.writeStringUTF8(t.FullName+", "+t.Assembly.FullName.Substring(0, t.Assembly.FullName.IndexOf(",")));
 					serializeObject(o, t, s);
 					break;
