@@ -312,6 +312,7 @@ namespace org.fg
 				string e = s.Substring(1, s.Length - 1);
 				string d = c.ToLower() + e.Replace("1", ".");
 				Type t = AutoSerializationDeserialization.findType(d);
+				if (!typeof(FGSerializeable).IsAssignableFrom(t)) throw new ApplicationException("Niepoprawny typ obiektu - readObject(Deserializer.cs)");
 				FGSerializeable o = (FGSerializeable)Activator.CreateInstance(t);
 				mObjectTable[id] = o;
 				o.readObject(this);
