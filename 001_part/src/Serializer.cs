@@ -256,10 +256,10 @@ namespace org.fg
 					type = typyKolumn[k];
 					switch(type){
 						case "System.Int32":
-							writeInt32((int)dt.Rows[i][k]);
+							writeInt32(dt.Rows[i][k] == DBNull.Value ? default(int) : (int)dt.Rows[i][k]);
 							break;
 						case "System.Int64":
-							writeLong((long)dt.Rows[i][k]);
+							writeLong(dt.Rows[i][k] == DBNull.Value ? default(long) : (long)dt.Rows[i][k]);
 							break;
 						case "System.String":
 							object s = dt.Rows[i][k];
@@ -267,19 +267,19 @@ namespace org.fg
 							writeStringUTF8((string)s);
 							break;
 						case "System.DateTime":
-							writeDateTime((DateTime)dt.Rows[i][k]);
+							writeDateTime(dt.Rows[i][k] == DBNull.Value ? default(DateTime) : (DateTime)dt.Rows[i][k]);
 							break;
 						case "System.Single":
-							writeSingle((float)dt.Rows[i][k]);
+							writeSingle(dt.Rows[i][k] == DBNull.Value ? default(float) : (float)dt.Rows[i][k]);
 							break;
 						case "System.Decimal":
-							writeDecimal((decimal)dt.Rows[i][k]);
+							writeDecimal(dt.Rows[i][k] == DBNull.Value ? default(decimal) : (decimal)dt.Rows[i][k]);
 							break;
 						case "System.Byte":
-							writeByte((byte)dt.Rows[i][k]);
+							writeByte(dt.Rows[i][k] == DBNull.Value ? default(byte) : (byte)dt.Rows[i][k]);
 							break;
 						case "System.Boolean":
-							writeBool((bool)dt.Rows[i][k]);
+							writeBool(dt.Rows[i][k] == DBNull.Value ? default(bool) : (bool)dt.Rows[i][k]);
 							break;
 						default:
 							Logger.errormsg("Nie obsluzony typ - writeDatatable(Serializer.cs)", null, "");
