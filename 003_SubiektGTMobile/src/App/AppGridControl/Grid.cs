@@ -439,7 +439,7 @@ namespace SGTM
 
             FireGridAreaClicked(page, pageCount);
 
-            if (!buttonClick && underlineSelected && !functionButtonClicked() && row <= rows.Count)
+            if (!buttonClick && underlineSelected && !functionButtonClicked() && Y >= headerHeight && row <= rows.Count)
                 StartClick();
         }
 
@@ -964,9 +964,9 @@ namespace SGTM
             this.selectedRowNr = selectedRowNr;
             selectedDataRow = rows[this.selectedRowNr].Row;
             selectedRow = selectedDataRow.ItemArray;
+            calculate();
             if (maxRowsOnPage != 0)
                 page = this.selectedRowNr / maxRowsOnPage + 1;
-            calculate();
             Refresh();
         }
 
@@ -995,6 +995,8 @@ namespace SGTM
             }
 
             calculate();
+            if (selectedRowNr != -1 && maxRowsOnPage != 0)
+                page = selectedRowNr / maxRowsOnPage + 1;
             Refresh();
         }
 
@@ -1413,9 +1415,9 @@ namespace SGTM
                 bufor.Dispose();
 
 
+            buforRect = new Rectangle(0, 0, Width, Height);
             if (!wasPainted)
             {
-                buforRect = new Rectangle(0, 0, Width, Height);
                 emptyTextArea = new RectangleF(10 * PDA.ScaleFactor, 10 * PDA.ScaleFactor, Width - 60 * PDA.ScaleFactor, Height - 10 * PDA.ScaleFactor);
                 wasPainted = true;
             }
@@ -1542,7 +1544,7 @@ namespace SGTM
             if (e.KeyCode == Keys.Enter)
             {
                 X = 30;
-                Y = yPos;
+                Y = yPos + headerHeight;
                 RowSelected(true);
             }
         }
