@@ -465,7 +465,7 @@ namespace SubiektGTMobile.AppCode
 
         private static decimal RoundTo2(decimal dec)
         {
-            return Round(RoundTo4(dec), 2);
+            return Round(dec, 2);
         }
         private static decimal RoundTo4(decimal dec)
         {
