@@ -101,7 +101,7 @@ namespace SGTM
 			btbDataW.Value = DateTime.Today.ToString("dd-MM-yyyy");
 			btbOpis.Value = null;
 			btbWplacil.Value = null;
-			btbTytulem.Value = null;
+			btbTytulem.Value = kp.Tytulem;
 			btbKat.Value  = LocalDatabase.Slowniki.Kategorie_getName(kp.KategoriaId);
 			
 			label3.Text = "Razem:";
