@@ -44,7 +44,7 @@ namespace SGTM.AppCode
             {
                 try
                 {
-                    output.Append(new System.IO.StreamReader(System.IO.Path.Combine(path, "patch.txt")).ReadLine());
+                    output.Append(new System.IO.StreamReader(System.IO.Path.Combine(path, "idPda.txt")).ReadLine());
                 }
                 catch (Exception e)
                 {
