@@ -533,7 +533,7 @@ namespace SubiektGTMobile.localDB
 			DataTable pd = db.RunSqlQuery("select ctw_Nazwa from sl_CechyTw where ctw_Id=@id",new SqlCeParameter("@id",id));
 			if (pd.Rows.Count == 0)
 			{
-				if (id == -1) return "(dowolna)";
+				if (id == -1) return "(brak)";
 				return zlaNazwa;
 			}
 			return (string) pd.Rows[0][0];
