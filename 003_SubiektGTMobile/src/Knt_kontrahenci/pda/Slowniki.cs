@@ -1062,12 +1062,12 @@ namespace SubiektGTMobile.localDB
                 db.RunSQLNonQuery("insert into dok_Parametry (Typ, Podtyp,Kategoria,Tytul,Podtytul,MscWyst,CenyPoziom,CenyTyp) values (@Typ,@Podtyp,@Kategoria,@Tytul,@Podtytul,@MscWyst,@CenyPoziom,@CenyTyp)"
                         , new SqlCeParameter("@Typ", (int)dr["Typ"])
                         , new SqlCeParameter("@Podtyp", (int)dr["Podtyp"])
-                        , new SqlCeParameter("@Kategoria", (int)dr["Kategoria"])
+                        , new SqlCeParameter("@Kategoria", dr["Kategoria"])
                         , new SqlCeParameter("@Tytul", (string)dr["Tytul"])
-                        , new SqlCeParameter("@Podtytul", (string)dr["Podtytul"])
-                        , new SqlCeParameter("@MscWyst", (string)dr["MscWyst"])
-                        , new SqlCeParameter("@CenyPoziom", (int)dr["CenyPoziom"])
-                        , new SqlCeParameter("@CenyTyp", (int)dr["CenyTyp"])
+                        , new SqlCeParameter("@Podtytul", dr["Podtytul"])
+                        , new SqlCeParameter("@MscWyst", dr["MscWyst"])
+                        , new SqlCeParameter("@CenyPoziom", dr["CenyPoziom"])
+                        , new SqlCeParameter("@CenyTyp", dr["CenyTyp"])
                         );
             }
         }
