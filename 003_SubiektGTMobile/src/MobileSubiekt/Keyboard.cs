@@ -217,12 +217,12 @@ namespace SGTM
                     resultDecimal = 0;
                     break;
                 case ResultType.mInt:
-                    resultDecimal = wartosc.Length == 0 ? 0 : decimal.Parse(wartosc.ToString(), CultureInfo.InvariantCulture);
+                    resultDecimal = wartosc.Length == 0 || wartosc.ToString() == "-" ? 0 : decimal.Parse(wartosc.ToString(), CultureInfo.InvariantCulture);
                     result = resultDecimal.ToString(CultureInfo.InvariantCulture);
                     break;
                 case ResultType.mDecimal:
                     string s = wartosc.ToString().TrimEnd(',');
-                    resultDecimal = s.Length == 0 ? 0 : decimal.Parse(s, NumberStyles.AllowDecimalPoint, Globals.ci);
+                    resultDecimal = s.Length == 0 || s == "-" ? 0 : decimal.Parse(s, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, Globals.ci);
                     result = resultDecimal.ToString("F" + miejscaPoPrzecinku, Globals.ci);
                     break;
             }
