@@ -458,8 +458,15 @@ namespace SGTM
 						ilosc = keyForm.resultDecimal;
 						if (ilosc > 0)
 						{
-							this.DialogResult = DialogResult.OK;
-							DataProvider.TwAPI.UpdateTwAccessTimestamp(towar.id);
+							try
+							{
+								DataProvider.TwAPI.UpdateTwAccessTimestamp(towar.id);
+								this.DialogResult = DialogResult.OK;
+							}
+							catch (Exception ex)
+							{
+								Forms.tmgBox.ShowDialogMessageBox(this, ex.Message, 1, "Ok", null);
+							}
 							return;
 						}
 					}
