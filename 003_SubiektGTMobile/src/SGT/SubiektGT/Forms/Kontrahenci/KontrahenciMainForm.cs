@@ -558,7 +558,7 @@ namespace SGTM
                                 if (str.Nazwa != null && str.Nazwa.Length > 0) { strToSort.Append(str.Nazwa); strToSort.Append(" "); };
                                 strToSort.Append(typ);
                                 dataTableTel.Rows.Add(new object[] { strToSort.ToString() });
-                                hashValuesToKeys.Add(strToSort.ToString(), str.Numer);
+                                hashValuesToKeys[strToSort.ToString()] = str.Numer;
                             }
                         }
                         GridComboBox cb = new GridComboBox();
