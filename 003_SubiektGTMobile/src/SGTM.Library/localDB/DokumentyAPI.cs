@@ -475,6 +475,7 @@ new SqlCeParameter("@timestamp",f.Timestamp));
             catch (Exception)
             {
                 db.RollBack();
+                throw;
             }
             if (status != StatusDokumentuOffline.WYSŁANY)
                 SGTM.AppCode.PDA.UninstallPossible(false);
