@@ -69,10 +69,12 @@ namespace SubiektGTMobile.AppCode
             Konwersja.db = db;
             Konwersja.parent = parent;
             string path = db.Path.Replace(".sdf", "_kopia.sdf");
+            bool kopiaGotowa = false;
 
             try
             {
-                System.IO.File.Copy(db.Path, path);
+                System.IO.File.Copy(db.Path, path, true);
+                kopiaGotowa = true;
 
                 if (DoWersji(1, 1, 0)) Konwert_100_101();
                 if (DoWersji(1, 2, 0)) Konwert_101_102();
@@ -82,6 +84,7 @@ namespace SubiektGTMobile.AppCode
                 db.Compact();
 
                 System.IO.File.Delete(path);
+                kopiaGotowa = false;
 
                 if (Globals.Beta)
                 {
@@ -95,8 +98,11 @@ namespace SubiektGTMobile.AppCode
             {
                 db.CloseDatabase();
 
-                System.IO.File.Delete(db.Path);
-                System.IO.File.Move(path, db.Path);
+                if (kopiaGotowa)
+                {
+                    System.IO.File.Delete(db.Path);
+                    System.IO.File.Move(path, db.Path);
+                }
 
                 tmgBox.HideMessageBox();
                 throw new Exception("Wystąpił problem podczas konwersji. Przywrócono wcześniejszy stan.\nBłąd: " + ex.Message);
