@@ -106,7 +106,7 @@ namespace SubiektGTMobile.localDB
         /// <param name="tw"></param>
         public void UpdateTowar(Obiekty.Towar tw)
         {
-            int z = db.RunSQLNonQuery("update tw__Towar set tw_Symbol=@tw_Symbol,tw_Nazwa=@tw_Nazwa,rodzaj=@rodzaj,tw_Opis=@tw_Opis,tw_JednMiary=@tw_JednMiary,tw_przelicznik=@tw_przelicznik,tw_IdGrupa=@tw_IdGrupa,tw_IdRabat=@tw_IdRabat,iloscDostepna=@iloscDostepna,iloscZarezerwowana=@iloscZarezerwowana,tw_IdVatSp=@tw_IdVatSp,uwagi=@uwagi,timestamp=@timestamp,timestampStan=@timestampStan, zablokowany=@zablokowany where tw_Id=@tw_Id",
+            int z = db.RunSQLNonQuery("update tw__Towar set tw_Symbol=@tw_Symbol,tw_Nazwa=@tw_Nazwa,rodzaj=@rodzaj,tw_Opis=@tw_Opis,tw_JednMiary=@tw_JednMiary,tw_przelicznik=@tw_przelicznik,tw_IdGrupa=@tw_IdGrupa,tw_IdRabat=@tw_IdRabat,iloscDostepna=@iloscDostepna,iloscZarezerwowana=@iloscZarezerwowana,tw_IdVatSp=@tw_IdVatSp,uwagi=@uwagi,timestamp=@timestamp,timestampStan=@timestampStan, kodKreskowy=@kodKreskowy, zablokowany=@zablokowany,pkwiu=@pkwiu where tw_Id=@tw_Id",
                 new System.Data.SqlServerCe.SqlCeParameter("@tw_Symbol", tw.Symbol),
                 new System.Data.SqlServerCe.SqlCeParameter("@tw_Nazwa", tw.Nazwa),
                 new System.Data.SqlServerCe.SqlCeParameter("@rodzaj", tw.Rodzaj),
@@ -121,7 +121,9 @@ namespace SubiektGTMobile.localDB
                 new System.Data.SqlServerCe.SqlCeParameter("@uwagi", tw.Uwagi),
                 new System.Data.SqlServerCe.SqlCeParameter("@timestamp", tw.UpdateTimeStamp),
                 new System.Data.SqlServerCe.SqlCeParameter("@timestampStan", tw.UpdateTimeStampStan),
+                new System.Data.SqlServerCe.SqlCeParameter("@kodKreskowy", tw.KodKreskowy),
                 new System.Data.SqlServerCe.SqlCeParameter("@zablokowany", tw.Zablokowany),
+                new System.Data.SqlServerCe.SqlCeParameter("@pkwiu", tw.PKWiU),
                 new System.Data.SqlServerCe.SqlCeParameter("@tw_Id", tw.id));
             if (z != 0)
             {
@@ -256,7 +258,7 @@ namespace SubiektGTMobile.localDB
 
         public int GetTwId(string barCode)
         {
-            object result = db.RunSqlQueryScalar("select tw__Towar.tw_Id from (tw__Towar join tw_KodyKreskowe on tw__Towar.tw_Id=tw_KodyKreskowe.tw_Id) where (kodKreskowy=@kod) or (tw_Kod=@kod2)",
+            object result = db.RunSqlQueryScalar("select tw__Towar.tw_Id from (tw__Towar left outer join tw_KodyKreskowe on tw__Towar.tw_Id=tw_KodyKreskowe.tw_Id) where (kodKreskowy=@kod) or (tw_Kod=@kod2)",
                 new System.Data.SqlServerCe.SqlCeParameter("@kod", barCode),
                 new System.Data.SqlServerCe.SqlCeParameter("@kod2", barCode));
             if (result == null)
