@@ -387,6 +387,7 @@ namespace SubiektGTMobile.localDB
                         new SqlCeParameter("@cecha", cecha));
             }catch(Exception){
                 db.RollBack();
+                throw;
             }finally{
                 db.CommitTransaction();
             }
