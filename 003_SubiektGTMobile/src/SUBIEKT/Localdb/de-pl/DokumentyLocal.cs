@@ -492,7 +492,7 @@ namespace SubiektGTMobile.localDB
                 }
                 db.CommitTransaction();
             }
-            catch (Exception) { db.RollBack(); }
+            catch (Exception) { db.RollBack(); throw; }
 
             if (status != StatusDokumentuOffline.POTWIERDZONY)
                 PDA.UninstallPossible(false);
