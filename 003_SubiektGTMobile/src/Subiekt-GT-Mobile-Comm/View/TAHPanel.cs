@@ -418,7 +418,7 @@ namespace SGTM
 				}
 				else if (alfa == 90)
 				{
-					drawMaskRectangle(c, 0, cw, height, 1);
+					drawMaskRectangle(c, 0, width - c, height, 1);
 				}
 				else
 				{
