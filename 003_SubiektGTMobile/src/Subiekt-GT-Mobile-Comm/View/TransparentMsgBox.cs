@@ -444,6 +444,9 @@ namespace SGTM
 
 		private void _HideMessageBox()
 		{
+			if (buforGr != null)
+				buforGr.Dispose();
+			buforGr = null;
 			if (bufor != null)
 				bufor.Dispose();
 			bufor = null;
