@@ -269,7 +269,6 @@ namespace menuTest
             this.gr.DrawImage(this.lowerBoundBitmap, this.lowerBoundDestRect, this.lowerBoundBitmapRect, GraphicsUnit.Pixel);
             Graphics graphics = e.Graphics;
             graphics.DrawImage(this.bufor, 0, 0);
-            graphics.Dispose();
             graphics = null;
             this.gr.Dispose();
             this.gr = null;
