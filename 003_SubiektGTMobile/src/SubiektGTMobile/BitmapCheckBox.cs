@@ -111,6 +111,8 @@ namespace SubiektGTMobile
 
             if (Enabled)
             {
+                if (checkChecked == null) CheckChecked = checkCheckedInt;
+                if (checkNotChecked == null) CheckNotChecked = checkNotCheckedInt;
                 if (isChecked)
                 {
                     gr.DrawImage(
