@@ -17,7 +17,7 @@ namespace SubiektGTMobile.localDB
         public decimal GetRabat(int twId, int khId, int twGrupa, int khGrupa, int poziomCeny, DateTime data)
         {
             decimal rabat = 0;
-            object result = db.RunSqlQueryScalar("SELECT pc_rabat" +
+            object result = db.RunSqlQueryScalar("SELECT MAX(pc_rabat)" +
                 " FROM dok_promocja WHERE pc_TwGrId = @TwGrId" +
                 " AND pc_KhGrId = @KhGrId" +
                 " AND pc_CenyPoziom = @CenyPoziom" +
@@ -33,13 +33,13 @@ namespace SubiektGTMobile.localDB
                 new SqlCeParameter("@data2", data)
             );
 
-            if (result != null)
+            if (result != null && result != DBNull.Value)
             {
                 rabat = (decimal)result;
             }
             else
             {
-                result = db.RunSqlQueryScalar("SELECT pc_rabat" +
+                result = db.RunSqlQueryScalar("SELECT MAX(pc_rabat)" +
                 " FROM dok_promocja WHERE pc_TwGrId = @TwGrId" +
                 " AND pc_KhGrId=-2" +
                 " AND pc_CenyPoziom = @CenyPoziom" +
@@ -54,13 +54,13 @@ namespace SubiektGTMobile.localDB
                 new SqlCeParameter("@data1", data),
                 new SqlCeParameter("@data2", data)
                 );
-                if (result != null)
+                if (result != null && result != DBNull.Value)
                 {
                     rabat = (decimal)result;
                 }
                 else
                 {
-                    result = db.RunSqlQueryScalar("SELECT pc_rabat" +
+                    result = db.RunSqlQueryScalar("SELECT MAX(pc_rabat)" +
                     " FROM dok_promocja WHERE pc_TwGrId=-2" +
                     " AND pc_KhGrId = @KhGrId" +
                     " AND pc_CenyPoziom = @CenyPoziom" +
@@ -75,13 +75,13 @@ namespace SubiektGTMobile.localDB
                     new SqlCeParameter("@data1", data),
                     new SqlCeParameter("@data2", data)
                     );
-                    if (result != null)
+                    if (result != null && result != DBNull.Value)
                     {
                         rabat = (decimal)result;
                     }
                     else
                     {
-                        result = db.RunSqlQueryScalar("SELECT pc_rabat" +
+                        result = db.RunSqlQueryScalar("SELECT MAX(pc_rabat)" +
                         " FROM dok_promocja WHERE pc_TwGrId=-2" +
                         " AND pc_KhGrId=-2" +
                         " AND pc_CenyPoziom = @CenyPoziom" +
@@ -95,7 +95,7 @@ namespace SubiektGTMobile.localDB
                         new SqlCeParameter("@data1", data),
                         new SqlCeParameter("@data2", data)
                         );
-                        if (result != null)
+                        if (result != null && result != DBNull.Value)
                             rabat = (decimal)result;
                     }
                 }
