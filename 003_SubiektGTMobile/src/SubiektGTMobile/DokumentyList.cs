@@ -802,6 +802,7 @@ namespace SubiektGTMobile
             }
             catch (Exception ex)
             {
+                this.nrPorcji = next ? this.nrPorcji - 1 : this.nrPorcji + 1;
                 Forms.tmgBox.ShowDialogMessageBox(this, ex.Message, 1u, "Ok", null);
                 return;
             }
