@@ -81,6 +81,7 @@ namespace SGTM
         {
             nameFont = this.Font;
             valueFont = this.Font;
+            emptyFont = new Font(valueFont.Name, valueFont.Size, FontStyle.Italic);
             this.BackColor = Color.Lavender;
 
             // Rejestracja obsługi gestu w komponencie
@@ -298,7 +299,7 @@ namespace SGTM
                             if (length > leftLength)
                                 length = leftLength;
                             while (gr.MeasureString(tempValue.Substring(pos, length), valueFont).Width
-                                < oneRowValueRect.Width && pos + length < leftLength)
+                                < oneRowValueRect.Width && length < leftLength)
                                 length++;
                         }
 
@@ -571,11 +572,8 @@ namespace SGTM
                     if (sf != null)
                         sf.Dispose();
 
-                    if (nameFont != null)
-                        nameFont.Dispose();
-
-                    if (valueFont != null)
-                        valueFont.Dispose();
+                    if (emptyFont != null)
+                        emptyFont.Dispose();
 
                     gr = null;
                     bufor = null;
@@ -585,6 +583,7 @@ namespace SGTM
                     notPressed = null;
                     nameFont = null;
                     valueFont = null;
+                    emptyFont = null;
                     this.disposed = true;
                 }
                 finally
