@@ -279,7 +279,6 @@ namespace SGTM
            
            Graphics gg = e.Graphics;
            gg.DrawImage(bufor, 0, 0);
-           gg.Dispose();
            gg = null;
            bufor.Dispose();
            bufor = null;
