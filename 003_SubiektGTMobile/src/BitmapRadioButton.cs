@@ -111,7 +111,6 @@ namespace SubiektGTMobile
             gr.DrawString(this.text, this.Font, this.textBrush, this.textArea, this.textFormat);
             c.DrawImage(this.bufor, 0,0);
 
-            c.Dispose();
             c = null;
             gr.Dispose();
             gr = null;

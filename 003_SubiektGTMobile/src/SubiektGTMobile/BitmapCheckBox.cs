@@ -139,7 +139,6 @@ namespace SubiektGTMobile
 
             Graphics graph = e.Graphics;
             graph.DrawImage(bufor, 0, 0);
-            graph.Dispose();
             graph = null;
             gr.Dispose();
             gr = null;

@@ -182,7 +182,6 @@ namespace SubiektGTMobile
 
 			Graphics g = e.Graphics;
 			g.DrawImage(this.bufor, 0, 0);
-			g.Dispose();
 			g = null;
 			gr.Dispose();
 			gr = null;

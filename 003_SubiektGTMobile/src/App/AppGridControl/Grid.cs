@@ -1441,7 +1441,6 @@ namespace SGTM
             Graphics gr = e.Graphics;
             gr.DrawImage(bufor, 0, 0);
             gr.DrawRectangle(borderPen, new Rectangle(0, 0, this.Width - 1, this.Height - 1));
-            gr.Dispose();
             if (buforGr != null)
                 buforGr.Dispose();
         }

@@ -204,7 +204,6 @@ namespace SGTM
 
 			Graphics graphics = e.Graphics;
 			graphics.DrawImage(bufor, 0, 0);
-			graphics.Dispose();
 			graphics = null;
 			gr.Dispose();
 			gr = null;

@@ -435,8 +435,6 @@ namespace SGTM
       Graphics gr = e.Graphics;
       copyMaskedBitmap();
       gr.DrawImage(bufor, 0, 0);
-
-      gr.Dispose();
     }
 
 		protected override void OnPaintBackground(PaintEventArgs e)

@@ -187,8 +187,6 @@ namespace SGTM
 		{
             Graphics g = e.Graphics;
 			g.DrawImage(this.bufor, 0, 0);
-
-			g.Dispose();
 		}
 
 		protected override void OnPaintBackground(PaintEventArgs e)

@@ -496,7 +496,6 @@ namespace SGTM
             Graphics parentGr = e.Graphics;
             parentGr.DrawImage(bufor, 0, 0);
 
-            parentGr.Dispose();
             parentGr = null;
             gr.Dispose();
             gr = null;
