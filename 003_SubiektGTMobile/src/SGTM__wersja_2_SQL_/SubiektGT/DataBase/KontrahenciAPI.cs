@@ -205,6 +205,7 @@ namespace SubiektGTMobile.localDB
             catch (Exception)
             {
                 db.RollBack();
+                throw;
             }
             finally
             {
