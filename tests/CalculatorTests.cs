@@ -54,6 +54,10 @@ public class CalculatorTests : ZalogowanyProgram
 		Assert.Equal(3.60m, Calculator.CenaBruttoRabat); // 3,59652
 		Assert.Equal(28.80m, Calculator.WartoscBruttoRabat);
 		Assert.Equal(27.43m, Calculator.WartoscNettoRabat);
+
+		Calculator.CalculatePozycja(P(1, 0, 1, 23, 0, 1.15m), false);
+
+		Assert.Equal(0.93m, Calculator.CenaNetto); // 0,934959: rounded once, not through 0,9350
 	}
 
 	[Fact]

@@ -75,8 +75,16 @@ public class GoodsTests : ZalogowanyProgram
 		ZmianaWBiurze(1, "Opis", "Mleko UHT w butelce");
 		ZmianaWBiurze(1, "UpdateTimeStamp", "638700000000000211");
 		Assert.Equal("Mleko UHT w butelce", tw.ViewTowarDetails("5900000000028").Opis);
+		// the office gives the bread, seen before, a new barcode and no others
+		tw.ViewTowarDetails(2);
+		ZmianaWBiurze(2, "KodKreskowy", "5900000000097");
+		ZmianaWBiurze(2, "KodyKreskowe", "");
+		ZmianaWBiurze(2, "UpdateTimeStamp", "638700000000000212");
+		Assert.Equal("CHLEB-500", tw.ViewTowarDetails("5900000000097").Symbol);
 
 		DataProvider.ConnProvider.Disconnect();
+
+		Assert.Equal("CHLEB-500", tw.ViewTowarDetails("5900000000097").Symbol);
 
 		Assert.Equal("CHLEB-500", tw.ViewKompletDetails(5).Rows[1]["Symbol"]);
 		Assert.Equal(95m, tw.ViewTowarDetails("5900000000028").IloscDostepna);

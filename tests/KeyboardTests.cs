@@ -89,6 +89,21 @@ public class KeyboardTests
     }
 
     [Fact]
+    public void Negative_InitialValueIsKept_AndErasedToItsSignGivesZero()
+    {
+        Keyboard kb = new Keyboard();
+
+        Typed(kb, "\r", () => kb.ShowDialogDecimal("Rabat (%)", "-5,5", 2));
+        Assert.Equal(-5.5m, kb.resultDecimal);
+
+        Typed(kb, "\b\b\b\r", () => kb.ShowDialogDecimal("Rabat (%)", "-5,5", 2));
+        Assert.Equal(0m, kb.resultDecimal);
+
+        Typed(kb, "\b\r", () => kb.ShowDialogInt("Liczba dni", "-5", 3));
+        Assert.Equal("0", kb.result);
+    }
+
+    [Fact]
     public void Int_TakesOnlyDigits_UpToTheMaximumLength()
     {
         Keyboard kb = new Keyboard();
