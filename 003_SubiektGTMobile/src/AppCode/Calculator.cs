@@ -467,10 +467,6 @@ namespace SubiektGTMobile.AppCode
         {
             return Round(dec, 2);
         }
-        private static decimal RoundTo4(decimal dec)
-        {
-            return Round(dec, 4);
-        }
         private static decimal Round(decimal nr, int precision)
         {
             int p = (int)Math.Pow(10, precision);
