@@ -528,12 +528,24 @@ new SqlCeParameter("@timestamp",f.Timestamp));
         /// </summary>
         private void UpdateDokument(int stareId, Dokument dok, StatusDokumentuOffline newStatus)
         {
-            UsunDokument(stareId);
+            // stary dokument czeka pod wolnym id, aż nowy zostanie zapisany
+            int tymczasoweId = getOfflineDokID();
+            ZmienIdDokumentu(stareId, tymczasoweId);
+            try
+            {
+                if (newStatus == StatusDokumentuOffline.NIE_ZAMKNIĘTY)
+                    ZapiszDok(dok, newStatus,false);
+                else
+                    ZapiszDok(dok, newStatus, true);
+            }
+            catch (Exception) { ZmienIdDokumentu(tymczasoweId, stareId); throw; }
+            UsunDokument(tymczasoweId);
+        }
 
-            if (newStatus == StatusDokumentuOffline.NIE_ZAMKNIĘTY)
-                ZapiszDok(dok, newStatus,false);
-            else
-                ZapiszDok(dok, newStatus, true);
+        private void ZmienIdDokumentu(int stareId, int noweId)
+        {
+            db.RunSQLNonQuery("update dok__Dokument set dok_Id=@noweId where dok_Id=@stareId", new SqlCeParameter("@noweId", noweId), new SqlCeParameter("@stareId", stareId));
+            db.RunSQLNonQuery("update dok_Pozycje set dok_Nr=@noweId where dok_Nr=@stareId", new SqlCeParameter("@noweId", noweId), new SqlCeParameter("@stareId", stareId));
         }
 
 
@@ -542,8 +554,17 @@ new SqlCeParameter("@timestamp",f.Timestamp));
         /// </summary>
         private void UpdateKP(KP kp,StatusDokumentuOffline newStatus, Hashtable rozliczenia)
         {
-            UsunKP(kp.GUID);
-            ZapiszKP(kp,newStatus, rozliczenia);
+            // stare KP czeka pod wolnym numerem, aż nowe zostanie zapisane
+            int tymczasowyNr = getNextKpId();
+            ZmienNrKP(kp.Id, tymczasowyNr);
+            try { ZapiszKP(kp,newStatus, rozliczenia); }
+            catch (Exception) { ZmienNrKP(tymczasowyNr, kp.Id); throw; }
+            UsunKP(tymczasowyNr);
+        }
+
+        private void ZmienNrKP(int staryNr, int nowyNr)
+        {
+            db.RunSQLNonQuery("update dok__KP set dok_Nr=@nowyNr where dok_Nr=@staryNr", new SqlCeParameter("@nowyNr", nowyNr), new SqlCeParameter("@staryNr", staryNr));
         }
 
 

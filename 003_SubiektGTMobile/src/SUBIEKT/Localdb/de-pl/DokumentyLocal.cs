@@ -592,9 +592,26 @@ namespace SubiektGTMobile.localDB
         /// <param name="dok"></param>
         private void UpdateDokument(int stareId, Dokument dok, StatusDokumentuOffline newStatus)
         {
-            UsunDokument(stareId);
-            if (newStatus == StatusDokumentuOffline.NIE_ZAMKNIĘTY) ZapiszDok(dok, newStatus,false);
-            else ZapiszDok(dok, newStatus,true);
+            // stary dokument czeka pod wolnym id, aż nowy zostanie zapisany
+            int tymczasoweId = getOfflineDokID();
+            ZmienIdDokumentu(stareId, tymczasoweId);
+            try
+            {
+                if (newStatus == StatusDokumentuOffline.NIE_ZAMKNIĘTY) ZapiszDok(dok, newStatus,false);
+                else ZapiszDok(dok, newStatus,true);
+            }
+            catch (Exception) { ZmienIdDokumentu(tymczasoweId, stareId); throw; }
+            UsunDokument(tymczasoweId);
+        }
+
+        private void ZmienIdDokumentu(int stareId, int noweId)
+        {
+            db.RunSQLNonQuery("update dok__Dokument set dok_Id=@noweId where dok_Id=@stareId",
+                new System.Data.SqlServerCe.SqlCeParameter("@noweId", noweId),
+                new System.Data.SqlServerCe.SqlCeParameter("@stareId", stareId));
+            db.RunSQLNonQuery("update dok_Pozycje set dok_Nr=@noweId where dok_Nr=@stareId",
+                new System.Data.SqlServerCe.SqlCeParameter("@noweId", noweId),
+                new System.Data.SqlServerCe.SqlCeParameter("@stareId", stareId));
         }
 
         /// <summary>
@@ -604,8 +621,19 @@ namespace SubiektGTMobile.localDB
         /// <param name="newStatus"></param>
         private void UpdateKP(KP kp, StatusDokumentuOffline newStatus, Hashtable rozliczenia)
         {
-            UsunKP(kp.GUID);
-            ZapiszKP(kp, newStatus, rozliczenia);
+            // stare KP czeka pod wolnym numerem, aż nowe zostanie zapisane
+            int tymczasowyNr = getNextKpId();
+            ZmienNrKP(kp.Id, tymczasowyNr);
+            try { ZapiszKP(kp, newStatus, rozliczenia); }
+            catch (Exception) { ZmienNrKP(tymczasowyNr, kp.Id); throw; }
+            UsunKP(tymczasowyNr);
+        }
+
+        private void ZmienNrKP(int staryNr, int nowyNr)
+        {
+            db.RunSQLNonQuery("update dok__KP set dok_Nr=@nowyNr where dok_Nr=@staryNr",
+                new System.Data.SqlServerCe.SqlCeParameter("@nowyNr", nowyNr),
+                new System.Data.SqlServerCe.SqlCeParameter("@staryNr", staryNr));
         }
 
         /// <summary>
