@@ -393,7 +393,7 @@ dok_Nr, ilosc, rabat, jm, cenaNettoPrzedRabatem, cenaBruttoPrzedRabatem, tw_Id, 
         static void Konwert_102_103()
         {
              db.RunSQLNonQuery("insert into kh_Parametry(khp_SymbolAuto, khp_AkcjaLiczba, khp_AkcjaJeden, khp_AkcjaWszystkie, khp_AkcjaSpoznienie, khp_ZezwalajOdroczone, khp_MaxDokKred, khp_MaxWartDokKred, khp_MaxWartKred, khp_MaxDniSp) values(@khp_SymbolAuto, @khp_AkcjaLiczba, @khp_AkcjaJeden, @khp_AkcjaWszystkie, @khp_AkcjaSpoznienie, @khp_ZezwalajOdroczone, @khp_MaxDokKred, @khp_MaxWartDokKred, @khp_MaxWartKred, @khp_MaxDniSp)", 
-                 new SqlCeParameter("@khp_SymbolAuto", System.Data.SqlDbType.BigInt),
+                 new SqlCeParameter("@khp_SymbolAuto", (object)0),
                  new SqlCeParameter("@khp_AkcjaLiczba", Settings.old_WarunkiKredytowe_przekroczenieLiczbyKredytowanychDok),
                  new SqlCeParameter("@khp_AkcjaJeden", Settings.old_WarunkiKredytowe_przekroczenieMaxWartDlaJednegoDok),
                  new SqlCeParameter("@khp_AkcjaWszystkie", Settings.old_WarunkiKredytowe_przekroczenieMaxWartCalegoKred),
