@@ -37,13 +37,16 @@ namespace org.fg
 		}
 
 		/**
-		 * Reads an object written by serializeObject: creates it with its parameterless constructor and sets its members.
+		 * Reads an object written by serializeObject: creates it, a class of this program only, with its parameterless
+		 * constructor and sets its members.
 		 *
 		 *@param t the class of the object
 		 *@param d the deserializer the data is read from
 		 *@return the object read
 		 */
 		public object deserializeObject(Type t, Deserializer d){
+			if (t.Assembly != typeof(AutoSerializationDeserialization).Assembly)
+				throw new ApplicationException("Niepoprawny typ obiektu - deserializeObject(AutoSerializationDeserialization.cs): "+t.FullName);
 			object o = Activator.CreateInstance(t);
 			foreach(MemberInfo m in getMembers(t)){
 				if (m is FieldInfo)
